@@ -1,0 +1,9 @@
+/// <summary>
+/// Attack delivery kinds.
+/// </summary>
+public enum AttackTypes {
+	Ranged,
+	Melee,
+	DOT,
+	Bomb
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Minimap marker kinds.
+/// </summary>
+public enum POI {
+	Shop,
+	Glyphs,
+	Mermos,
+	Objective
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Spawn placement rules relative to the player.
+/// </summary>
+public enum SpawnType {
+	RandomSpawn,
+	CloseFromAbdu,
+	MediumFromAbdu,
+	FarFromAbdu,
+	OutsideChamber
+}
