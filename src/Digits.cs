@@ -17,7 +17,7 @@ public class Digits : MonoBehaviour
 	/// <summary>
 	/// Right or Center aligned quad
 	/// </summary>
-	public Alignment alignment = Alignment.Right; 
+	public Alignment alignment = Alignment.JustifiedRight; 
 	/// <summary>
 	/// Show zeros at left?
 	/// </summary>
@@ -137,7 +137,7 @@ public class Digits : MonoBehaviour
 		// shift is made.
 		if(k != numberOfDigits - 1 && !isLeftZerosOn)
 		{
-			if(alignment == Alignment.Right)
+			if(alignment == Alignment.JustifiedRight)
 			{
 				Vector3 prevPos = transform.position;
 				prevPos.x -= shift * (numberOfDigits - 1 - k);

@@ -32,7 +32,7 @@ public class Door : MonoBehaviour {
 		isDoorOpen = false;
 		// Closing plays the same clip backwards from its end.
 		doorOpenClose["a_DoorOpenClose"].speed = -1;
-		doorOpenClose["a_DoorOpenClose"].time = doorOpenClose["a_DoorOpenClose"].animation["a_DoorOpenClose"].length;
+		doorOpenClose["a_DoorOpenClose"].time = doorOpenClose["a_DoorOpenClose"].length;
 		doorOpenClose.Play("a_DoorOpenClose");
 
 	}

@@ -222,7 +222,7 @@ public class NPCController : AgentBrain {
 	}
 
 	//in charge of moving the agent to the  destination
-	public void MoveTo(Vector3 destination, bool overrideCD){
+	public void MoveTo(Vector3 destination, bool overrideCD = false){
 		state = NPCStates.Moving;
 		// The destination is only sent when the repath cooldown has passed, unless overrideCD is
 		// set. The state is set to Moving either way.
