@@ -143,6 +143,7 @@ public class WaveManager : MonoBehaviour {
 	}
 	
 	private void WaveEnd() {
+		GameStates.isBetweenWaves = true;
 	}
 	
 	public bool isLastEnemyLeft {
