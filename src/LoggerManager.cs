@@ -466,8 +466,8 @@ public class LoggerManager : MonoBehaviour {
             _timeStrafeOn[i] = Mathf.CeilToInt(_timeStrafeOn[i]);
         }
 
-        if (!Directory.Exists(Application.dataPath + "\\" + _folderName + "\\"))
-            Directory.CreateDirectory(Application.dataPath + "\\" + _folderName + "\\");
+        if (!Directory.Exists(Application.dataPath + "/" + _folderName + "/"))
+            Directory.CreateDirectory(Application.dataPath + "/" + _folderName + "/");
         string M = System.DateTime.Now.Month.ToString();
         string D = System.DateTime.Now.Day.ToString();
         if (M.Length == 1)
@@ -477,7 +477,7 @@ public class LoggerManager : MonoBehaviour {
 
         // The file name is year-month-day, then the player identifier, then the game number. Month
         // and day are padded to two digits.
-        FileStream FileStream = File.OpenWrite(Application.dataPath + "\\" + _folderName + "\\" + System.DateTime.Now.Year.ToString() + "-" + M + "-" + D + "-" + PlayerPrefs.GetString("Identifier", string.Empty) + "-Game-" + numberOfGamesPlayed.ToString() + ".JSON");
+        FileStream FileStream = File.OpenWrite(Application.dataPath + "/" + _folderName + "/" + System.DateTime.Now.Year.ToString() + "-" + M + "-" + D + "-" + PlayerPrefs.GetString("Identifier", string.Empty) + "-Game-" + numberOfGamesPlayed.ToString() + ".JSON");
         TextWriter TextWriter = new StreamWriter(FileStream);
         TextWriter.WriteLine("{");
         TextWriter.WriteLine("\t\"id\":\"" + PlayerPrefs.GetString("Identifier", string.Empty) + "#" + numberOfGamesPlayed.ToString() + "\",");

@@ -9,7 +9,6 @@ namespace UnityEngine {
 		internal bool _active = true, isAsset;
 		internal readonly List<Component> components = new List<Component>();
 		public Transform transform { get; }
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			transform = new Transform { gameObject = this };

@@ -26,7 +26,6 @@ namespace UnityEngine {
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Engine.destroys.Add(new KeyValuePair<Object, double>(obj, Time._time + t)); }
 		public static Object FindObjectOfType(Type type) { return Engine.Found(type).FirstOrDefault(); }
-		public static Object[] FindObjectsOfType(Type type) { return Engine.Found(type).ToArray(); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.Found(typeof(T)).Cast<T>().ToArray(); }
 

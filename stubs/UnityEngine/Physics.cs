@@ -4,12 +4,13 @@ namespace UnityEngine {
 	public static class Physics {
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			hitInfo = new RaycastHit { distance = distance };
+			hitInfo = new RaycastHit();
 			bool found = false;
 			direction = direction.normalized;
 			foreach (var c in Engine.Live().OfType<Collider>())
-				if (c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && Hit(c.bounds, origin, direction, hitInfo.distance, out float t, out Vector3 normal)) {
+				if (c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && Hit(c.bounds, origin, direction, distance, out float t, out Vector3 normal)) {
 					found = true;
+					distance = t;
 					hitInfo = new RaycastHit { point = origin + direction * t, normal = normal, distance = t, collider = c };
 				}
 			return found;
