@@ -3,13 +3,14 @@ using UnityEngine;
 
 // Scene 3, world half (built before BuildLevelUI): LevelManager, GameManager with the Mermos story, WaveManager
 // with four waves (the last is the final wave won by souls), two chambers (Throne open; Armory opened by the
-// artifact's cutscene) with a door, spawn and cover points, the hero's spawn point and prefab, the NPC prefabs
-// (LevelNpcs.cs), SoulSpawner, shards, Mermos, the artifact, a trap, MusicManager.
+// artifact's cutscene, which also releases the ShortMummy that no wave can spawn) with a door, spawn and cover
+// points, the hero's spawn point and prefab, the NPC prefabs (LevelNpcs.cs), SoulSpawner, shards, Mermos, a trap,
+// MusicManager.
 // Left for the UI half: Scenes.mermos (set its mermosHP canvas, currentHealth/maxHealth Digits and hpBar);
 // the GameManager is found with FindObjectOfType.
 // Hero bindings (AbduControls), keyboard / joystick: axes Horizontal and Vertical move; axis Strafe (non-zero)
 // strafes; J / JoystickButton2 melee (hold: charged slam); K / JoystickButton3 crossbow (hold: charged shot);
-// Space / JoystickButton0 roll; E / JoystickButton5 interact (the artifact reads only JoystickButton5);
+// Space / JoystickButton0 roll; E / JoystickButton5 interact;
 // Q / JoystickButton4 potion; N / JoystickButton6 next wave.
 public static partial class Scenes
 {
@@ -61,7 +62,8 @@ public static partial class Scenes
 		GameObject soul = Obj("Soul");
 		Add<Soul>(soul, s => {
 			s.lifeTime = 12f;
-			s.collectFX = Prefab(Add<ParticleSystem>(Obj("SoulCollected")).gameObject).GetComponent<ParticleSystem>();
+			s.collectFX = Add<ParticleSystem>(Obj("SoulCollected"));
+			Prefab(s.collectFX.gameObject);
 			s.trailFX = Add<ParticleSystem>(Obj("Trail", soul.transform), p => p.duration = 1f);
 			s.glowFX = Add<ParticleSystem>(Obj("Glow", soul.transform));
 		});
@@ -162,7 +164,7 @@ public static partial class Scenes
 		return Add<RangeAttacks>(Obj(name, owner.transform), r => { r.projectile = projectile; r.coolDown = coolDown; r.duration = duration; r.instantiateIn = 0.1f; r.spawnPoint = spawn; });
 	}
 
-	// A trigger shot whose trail is left behind (TimedDetachParent) when it ends.
+	// A shot (solid: the agents carry the triggers) whose trail is left behind (TimedDetachParent) when it ends.
 	static Projectile Shot(string name, float factor, float speed, float life, bool piercing = false, System.Action<GameObject> more = null)
 	{
 		GameObject g = Sprite(name, Vector3.zero);

@@ -13,7 +13,7 @@ static class Program
 		string file = null;
 		UnityEngine.Random.seed = 0;
 		for (int i = 0; i < args.Length; i++) {
-			if (args[i] == "--data") Application.dataPath = Path.GetFullPath(args[++i]);
+			if (args[i] == "--data") Application.dataPath = Directory.CreateDirectory(args[++i]).FullName;
 			else if (args[i] == "--seed") UnityEngine.Random.seed = int.Parse(args[++i]);
 			else file = args[i];
 		}

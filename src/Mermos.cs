@@ -36,9 +36,8 @@ public class Mermos : MonoBehaviour {
 			{
 				mermosHP.gameObject.SetActive(true);
 
-				// Remaining health is the souls still needed; it can go below zero if the hero
-				// collects more.
-				currentHealth.ConvertNumberToTexture(WaveManager.instance.soulsNeededToWin - LevelManager.abdu.currentSouls);
+				// Remaining health is the souls still needed, down to zero when the hero collects more.
+				currentHealth.ConvertNumberToTexture(Mathf.Max(0, WaveManager.instance.soulsNeededToWin - LevelManager.abdu.currentSouls));
 				maxHealth.ConvertNumberToTexture(WaveManager.instance.soulsNeededToWin);
 
 				float health = 1.0f - ((float)LevelManager.abdu.currentSouls / (float)WaveManager.instance.soulsNeededToWin);

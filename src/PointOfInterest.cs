@@ -39,8 +39,7 @@ public class PointOfInterest : MonoBehaviour {
                     onRadiusEnter(poi);
                     _isInRadius = true;
                 }
-            // Only the joystick binding is checked here.
-            if (Input.GetKeyDown(inGameUIManager.abdu.abduControls.openShop.joystick))
+            if (Input.GetKeyDown(inGameUIManager.abdu.abduControls.openShop.joystick) || Input.GetKeyDown(inGameUIManager.abdu.abduControls.openShop.keyBoard))
                 {
                     if (!GameStates.isGamePaused && !inGameUIManager.abdu.isInShop)
                     {
