@@ -203,7 +203,7 @@ public static partial class Scenes
 	{
 		GameObject model = Sprite("AbduModel", Vector3.zero);
 		string[] names = { "Idle", "Run", "Roll", "RightStrafe", "FrontStrafe", "MeleeAttack", "MeleeCharge", "MeleeChargeAttack", "RangeAttack", "HeavyRangeAttack", "HoldMelee", "HoldRange", "Death" };
-		_heroClips = _heroClips ?? names.Select(n => Clip(n)).ToArray();
+		if (!GameStates.isAddedAnimationEvents) _heroClips = names.Select(n => Clip(n)).ToArray();
 		Animation anim = Add<Animation>(model);
 		foreach (AnimationClip c in _heroClips) anim.AddClip(c, c.name);
 		anim.clip = _heroClips[0];

@@ -11,7 +11,6 @@ public static partial class Scenes
 	{
 		GameObject cam = MainCamera(new Vector3(0f, 20f, -14f));
 		cam.transform.rotation = Quaternion.Euler(55f, 0f, 0f);
-		cam.GetComponent<CameraSystem>().overlayDetails.letterBoxWidth = 0f;
 		Add<CameraShaderRender>(cam, c => {
 			c.mainCamera = cam.GetComponent<Camera>();
 			c.replaceCamera = Add<Camera>(Obj("OutlineCamera", cam.transform), r => r.enabled = false);

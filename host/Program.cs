@@ -50,8 +50,8 @@ static class Program
 		var hints = (UnityEngine.Object.FindObjectOfType(typeof(LoadingScreenManager)) as LoadingScreenManager)?.keyboardCanvases
 			?? (UnityEngine.Object.FindObjectOfType(typeof(WinSceneManager)) as WinSceneManager)?.keyboardCanvases;
 		if (hints != null && hints.Length > 0) s += hints[0].activeSelf ? " | keyboard hints" : " | controller hints";
-		var overlay = UnityEngine.Object.FindObjectOfType(typeof(CameraSystem)) != null ? CameraSystem.overlay : null;
-		if (overlay != null && (overlay.alpha > 0f || overlay.letterBoxWidth > 0f))
+		var overlay = CameraSystem.overlay;
+		if (overlay.alpha > 0f || overlay.letterBoxWidth > 0f)
 			s += string.Format(C, " | fade {0:0.00} letterbox {1:0.00}", overlay.alpha, overlay.letterBoxWidth);
 		var abdu = LevelManager.abdu;
 		if (Application.loadedLevel == 3 && abdu != null) {

@@ -11,7 +11,6 @@ namespace UnityEngine {
 		public float length;
 		public WrapMode wrapMode;
 		internal List<AnimationEvent> _events = new List<AnimationEvent>();
-		public AnimationEvent[] events => _events.ToArray();
 		public void AddEvent(AnimationEvent e) { _events.Add(e); }
 	}
 	public class AnimationState {

@@ -6,7 +6,7 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, playOnAwake = true;
 		bool _started, _looping;
 		float _end = float.NegativeInfinity;
 		public bool isPlaying => _looping || Time.realtimeSinceStartup < _end;

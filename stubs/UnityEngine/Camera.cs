@@ -3,11 +3,9 @@ namespace UnityEngine {
 	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
 	public class Camera : Behaviour {
-		public float fieldOfView = 60f, aspect = 16f / 9f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
+		public float fieldOfView = 60f, aspect = 16f / 9f, orthographicSize = 5f, depth;
 		public bool orthographic;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public int cullingMask = -1;
 		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
 		public static Camera main {
 			get {
@@ -29,9 +27,9 @@ namespace UnityEngine {
 			return t.position + t.right * ((position.x - 0.5f) * 2f * h * aspect) + t.up * ((position.y - 0.5f) * 2f * h) + t.forward * position.z;
 		}
 		public void CopyFrom(Camera other) {
-			fieldOfView = other.fieldOfView; aspect = other.aspect; nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane;
+			fieldOfView = other.fieldOfView; aspect = other.aspect;
 			orthographicSize = other.orthographicSize; depth = other.depth; orthographic = other.orthographic; clearFlags = other.clearFlags;
-			backgroundColor = other.backgroundColor; cullingMask = other.cullingMask; renderingPath = other.renderingPath;
+			renderingPath = other.renderingPath;
 			transform.position = other.transform.position; transform.rotation = other.transform.rotation; gameObject.layer = other.gameObject.layer;
 		}
 		public void SetReplacementShader(Shader shader, string replacementTag) { }

@@ -6,7 +6,6 @@ namespace UnityEngine {
 		internal Renderer owner;
 		Dictionary<string, object> _values = new Dictionary<string, object>();
 		public Material() { name = "Material"; }
-		public Material(Shader shader) : this() { this.shader = shader; }
 		public Material(Material source) { name = source.name; shader = source.shader; _values = new Dictionary<string, object>(source._values); }
 		T Get<T>(string property, T fallback) => _values.TryGetValue(property, out object v) ? (T)v : fallback;
 		public Color GetColor(string property) => Get(property, Color.white);
@@ -25,7 +24,6 @@ namespace UnityEngine {
 		public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
 	}
 	public class Shader : Object {
-		public static Shader Find(string name) => new Shader { name = name };
 	}
 	public class Texture : Object { }
 }

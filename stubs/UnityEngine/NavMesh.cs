@@ -16,21 +16,17 @@ namespace UnityEngine {
 		public float speed = 3.5f, acceleration = 8f, stoppingDistance, radius = 0.5f;
 		public bool updateRotation = true;
 		public Vector3 destination { get; private set; }
-		public Vector3 velocity { get; private set; }
 		public bool hasPath { get; private set; }
 		public NavMeshPath path => new NavMeshPath { corners = hasPath ? new[] { transform.position, destination } : new Vector3[0] };
 		Vector3 Flat => new Vector3(destination.x - transform.position.x, 0, destination.z - transform.position.z);
-		public float remainingDistance => hasPath ? Flat.magnitude : 0f;
 		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
 		internal override void EngineTick() {
-			velocity = Vector3.zero;
 			if (!hasPath) return;
 			Vector3 d = Flat;
 			float dist = d.magnitude, step = Mathf.Min(speed * Time.deltaTime, dist - stoppingDistance);
 			if (step > 0) {
 				Vector3 dir = d / dist;
 				transform.position += dir * step;
-				velocity = dir * (step / Time.deltaTime);
 				if (updateRotation) transform.rotation = Quaternion.LookRotation(dir);
 			}
 			if (dist - Mathf.Max(step, 0) < 0.01f) hasPath = false;

@@ -7,7 +7,6 @@ namespace UnityEngine {
 		internal Transform _parent;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition { get { return _pos; } set { _pos = value; } }
-		public Quaternion localRotation { get { return _rot; } set { _rot = value; } }
 		public Vector3 localScale { get { return _scale; } set { _scale = value; } }
 		public Vector3 localEulerAngles { get { return _rot.eulerAngles; } set { _rot = Quaternion.Euler(value); } }
 		bool root { get { return (object)_parent == null; } }
