@@ -16,14 +16,6 @@ public class PresentationTests
 		return string.Concat(d.digits.Reverse().Select(t => t.renderer.material.mainTexture.name.Substring(5).Replace("Blank", "")));
 	}
 
-	static void EndWave()
-	{
-		for (int i = 0; i < 40 && !GameStates.isBetweenWaves; i++) {
-			foreach (Agent a in LevelManager.agents.ToArray()) a.health.ReduceHealth(10000, AttackTypes.Melee);
-			Play.Seconds(0.5f);
-		}
-	}
-
 	[Fact]
 	public void HudFollowsTheHero()
 	{
@@ -56,7 +48,7 @@ public class PresentationTests
 	{
 		Play.Level();
 		Play.Press(KeyCode.N);
-		EndWave();
+		Fight.ClearWave();
 		Play.Press(KeyCode.Escape);
 		Play.Seconds(1f);
 		Play.Hold("Vertical", -1f, 0.1f);
@@ -78,7 +70,7 @@ public class PresentationTests
 		AudioSource[] music = Object.FindObjectOfType<MusicManager>().GetComponents<AudioSource>();
 		AudioSource battle = music[0], roaming = music[1];
 		Play.Press(KeyCode.N);
-		EndWave();
+		Fight.ClearWave();
 		Play.Seconds(5f);
 		Assert.False(battle.isPlaying);
 		Assert.Equal(1f, roaming.volume, 1);

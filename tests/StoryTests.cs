@@ -4,15 +4,6 @@ using Xunit;
 
 public class StoryTests
 {
-	// Kills the wave's enemies as they come until the break after it.
-	static void ClearWave()
-	{
-		for (int i = 0; i < 60 && !GameStates.isBetweenWaves; i++) {
-			foreach (Agent a in LevelManager.agents.ToArray()) a.health.ReduceHealth(1000, AttackTypes.Melee);
-			Play.Seconds(0.5f);
-		}
-	}
-
 	[Fact]
 	public void MermosTalkAfterWave1RunsTheStoryAndHisShieldRisesOnTheFinalWave()
 	{
@@ -20,7 +11,7 @@ public class StoryTests
 		InGameUIManager ui = InGameUIManager.instance;
 		Material body = Object.FindObjectOfType<MermosRegainingLife>().renderer.material;
 		Play.Press(KeyCode.N);
-		ClearWave();
+		Fight.ClearWave();
 		Assert.Equal(1, WaveManager.currentWaveNumber);
 		Assert.True(ui.talkToMermosMessage.renderer.enabled);
 		Assert.Equal(1f, body.GetFloat("_Cutoff"));
@@ -44,10 +35,10 @@ public class StoryTests
 		ShopTests.Walk(1f, 0f, 0.5f);
 		Assert.NotEqual(at, abdu.transform.position);
 		Play.Press(KeyCode.N);
-		ClearWave();
+		Fight.ClearWave();
 		Assert.Equal(0.5f, body.GetFloat("_Cutoff"));
 		Play.Press(KeyCode.N);
-		ClearWave();
+		Fight.ClearWave();
 		Assert.Equal(0f, body.GetFloat("_Cutoff"));
 		Mermos mermos = Object.FindObjectOfType<Mermos>();
 		Assert.False(mermos.shield.gameObject.activeSelf);
@@ -82,7 +73,7 @@ public class StoryTests
 		Assert.IsType<ShortMummy>(LevelManager.agents.Single().agentBrain);
 		Assert.True(Object.FindObjectOfType<TrapAnimationController>().GetComponentInChildren<Animation>().isPlaying);
 		Assert.True(InGameUIManager.instance.returnTheArtifactMessage.renderer.enabled);
-		ClearWave();
+		Fight.ClearWave();
 		Play.Seconds(3f);
 		ShopTests.Walk(1f, 0f, 2.5f);
 		ShopTests.Walk(0f, 1f, 5.4f);
