@@ -17,10 +17,14 @@ namespace UnityEngine {
 		public bool updateRotation = true;
 		public Vector3 destination { get; private set; }
 		public bool hasPath { get; private set; }
-		public NavMeshPath path => new NavMeshPath { corners = hasPath ? new[] { transform.position, destination } : new Vector3[0] };
-		Vector3 Flat => new Vector3(destination.x - transform.position.x, 0, destination.z - transform.position.z);
-		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
+		public NavMeshPath path => new NavMeshPath { corners = hasPath ? new[] { transform.position, _pathEnd } : new Vector3[0] };
+		Vector3 _pathEnd;
+		bool _pathPending;
+		Vector3 Flat => new Vector3(_pathEnd.x - transform.position.x, 0, _pathEnd.z - transform.position.z);
+		// As in Unity, the path is computed later (here in the navigation update after the scripts' Update), not inside the call.
+		public bool SetDestination(Vector3 target) { destination = target; _pathPending = true; return true; }
 		internal override void EngineTick() {
+			if (_pathPending) { _pathPending = false; _pathEnd = destination; hasPath = true; }
 			if (!hasPath) return;
 			Vector3 d = Flat;
 			float dist = d.magnitude, step = Mathf.Min(speed * Time.deltaTime, dist - stoppingDistance);
