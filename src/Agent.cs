@@ -109,8 +109,8 @@ public class Agent : MonoBehaviour {
         // Skips rotation when the look target equals our own position, where no direction exists.
         if (_targetRotation == transform.position) { return; }
         Quaternion targetRotation = CalculationLab.CreateRotationToLookAt(_targetRotation, this.transform.position);
-        // An identity result is treated as no usable rotation and ignored.
-        if (targetRotation.eulerAngles == Vector3.zero) { return; }
+        // A target straight above or below us gives no direction on the ground plane, so no rotation.
+        if (_targetRotation.x == transform.position.x && _targetRotation.z == transform.position.z) { return; }
         // Lerp with deltaTime times speed eases toward the target each frame instead of snapping.
         transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * rotationSpeed);
 	}
