@@ -3,7 +3,7 @@ using UnityEngine;
 
 // Scene 3, world half (built before BuildLevelUI): LevelManager, GameManager with the Mermos story, WaveManager
 // with four waves (the last is the final wave won by souls), two chambers (Throne open; Armory opened by the
-// artifact's cutscene, which also releases the ShortMummy that no wave can spawn) with a door, spawn and cover
+// artifact's cutscene, which also releases the ShortMummy that no wave can spawn) with a door and a floor, spawn and cover
 // points, the hero's spawn point and prefab, the NPC prefabs (LevelNpcs.cs), SoulSpawner, shards, Mermos, a trap,
 // MusicManager.
 // Left for the UI half: Scenes.mermos (set its mermosHP canvas, currentHealth/maxHealth Digits and hpBar);
@@ -27,6 +27,8 @@ public static partial class Scenes
 		Add<LevelManager>(Obj("LevelManager"));
 		ChamberZone throne = Chamber(ChamberNames.Throne, Vector3.zero, true);
 		ChamberZone armory = Chamber(ChamberNames.Armory, new Vector3(0f, 0f, 30f), false);
+		// The floor under both chambers and the corridor: a solid box whose top is the plane y = 0 (the hero's ground ray).
+		Add<BoxCollider>(Obj("Floor", new Vector3(0f, -0.5f, 15f)), b => b.size = new Vector3(30f, 1f, 54f));
 		foreach (Vector3 p in new[] { new Vector3(-10f, 0f, -8f), new Vector3(10f, 0f, -8f), new Vector3(-10f, 0f, 8f), new Vector3(10f, 0f, 8f), new Vector3(13f, 0f, -11f), new Vector3(-10f, 0f, 26f), new Vector3(10f, 0f, 34f) })
 			Add<SpawnPoint>(Obj("SpawnPoint", p));
 		Add<CoverPoint>(Obj("CoverPoint", new Vector3(-6f, 0f, -2f)), c => c.radius = 1.5f);
@@ -38,6 +40,7 @@ public static partial class Scenes
 		Add<AbduSpawnPoint>(Obj("AbduSpawnPoint", new Vector3(0f, 0f, -2f)), s => s.abdu = BuildAbdu());
 
 		GameObject wm = Obj("WaveManager");
+		Add<CountEnemys>(wm);
 		EnemyWave Wave(string name, params Phase[] phases) => new EnemyWave { wave = Add<WaveContainer>(Obj(name, wm.transform), w => w.phases = phases) };
 		Phase Step(int whenLeft, params Group[] groups) => new Phase { isStartWhenEnemiesLeft = whenLeft >= 0, enemiesLeft = whenLeft, groups = groups };
 		Group Grp(float delay, params (EnemyType type, int n)[] enemies) => new Group {
@@ -280,8 +283,8 @@ public static partial class Scenes
 		Add<AbduRollTimer>(roll.gameObject, r => r.rollDustTimer = 0.5f);
 		Prefab(roll.gameObject);
 		abdu.abduEvents = new AbduEvents {
-			eventGroundSlam = Fx("GroundSlam", "Slam", 3f, g => Add<AlphaAnimation>(g, x => { x.useInstanceMaterial = true; x.startEffectTime = 0.5f; x.effectTime = 2f; })),
-			eventCharge = Fx("Charging", "ChargeHum", 1f, null, false),
+			eventGroundSlam = Fx("GroundSlam", "Slam", 3f, g => { Add<AlphaAnimation>(g, x => { x.useInstanceMaterial = true; x.startEffectTime = 0.5f; x.effectTime = 2f; }); Add<SetRotationRelativeToAbdu>(g); }),
+			eventCharge = Fx("Charging", "ChargeHum", 1f, ChargePhases, false),
 			eventRoll = roll,
 			eventDeath = Fx("AbduDeath", "AbduDeathCry", 5f),
 			eventOnHit = Fx("AbduHit", null, 1f),
@@ -291,6 +294,24 @@ public static partial class Scenes
 		abdu.abduAudio = new AbduAudio { abduGettingHit = new[] { Audio(a, "Hurt1", 0.4f), Audio(a, "Hurt2", 0.4f) }, collectSouls = Audio(a, "CollectSoul", 0.6f) };
 		Prefab(a);
 		return abdu;
+	}
+
+	// The charge's effect: three phases, inactive until their time, each with its mud decal (the first one's art set per object).
+	static void ChargePhases(GameObject g)
+	{
+		Transform Phase(string name) {
+			GameObject p = Sprite(name, Vector3.zero, g.transform);
+			Sprite(name + "Mud", Vector3.zero, p.transform);
+			p.SetActive(false);
+			return p.transform;
+		}
+		ChargingRangeEffect c = Add<ChargingRangeEffect>(g, e => {
+			e.phaseOneTime = 0.1f; e.phaseTwoTime = 0.2f; e.phaseThreeTime = 0.2f; e.mudDestroyTime = 1f; e.mudFadeOutTime = 0.5f;
+			e.phaseOne = Phase("PhaseOne"); e.phaseTwo = Phase("PhaseTwo"); e.PhaseThree = Phase("PhaseThree");
+			e.phaseOneMud = e.phaseOne.GetChild(0); e.phaseTwoMud = e.phaseTwo.GetChild(0); e.phaseThreeMud = e.PhaseThree.GetChild(0);
+			e.mudMaterial = e.phaseOneMud.renderer.sharedMaterial;
+		});
+		Add<AssignTextureToMaterial>(c.phaseOneMud.gameObject, a => a.texture = Tex("Mud"));
 	}
 
 	static Shard BuildShard()

@@ -137,7 +137,9 @@ public static partial class Scenes
 			G glyph = Add<G>(p, g => {
 				g.glyphCount = row * 3 + col + 1;
 				g.glyphIndex = new Vector2(row, col);
-				g.modifyStatsMultiply = new ModifyStatsMultiply { agilityEffect = 0, dexterityEffect = 0, strengthEffect = 0, vitalityEffect = 0 };
+				// Row 0 doubles the bought strength and dexterity, row 1 vitality and agility, row 2 no stat.
+				int str = row == 0 ? 1 : 0, vit = row == 1 ? 1 : 0;
+				g.modifyStatsMultiply = new ModifyStatsMultiply { agilityEffect = vit, dexterityEffect = str, strengthEffect = str, vitalityEffect = vit };
 				set(g);
 			});
 			Prefab(p);
