@@ -16,6 +16,15 @@ public class GameEconomyManager : MonoBehaviour
 	public TierUpgrade[] dexterityUpgrade;
 	public TierUpgrade[] agilityUpgrade;
 
+	/// <summary>
+	/// The static factor outlives a reload: each level starts neutral, before the glyphs activate
+	/// at the end of their first frame, and an equipped FreeRevive glyph sets it again.
+	/// </summary>
+	void Awake()
+	{
+		reviveCostFactor = 1f;
+	}
+
 	public void BuyStrength()
 	{
 		TierUpgrade t = NextTier(strengthUpgrade, LevelManager.abdu.strengthTierLevel);

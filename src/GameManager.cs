@@ -39,11 +39,12 @@ public class GameManager : MonoBehaviour
 		GameStates.isAbduWon = false;
 		GameStates.isCutScene = false;
 
-		// Set before WaveManager's Start, whose shard spawner reads the ratings at once.
+		// Set before WaveManager's Start, whose shard spawner reads the ratings at once. A new game
+		// or a restart stores its starting rating and keeps WaveManager's own shard threshold.
+		WaveManager waveManager = FindObjectOfType<WaveManager>();
+		waveManager.currentRating = difficultyRatingAtBegginingOfWave;
 		if(revives > 0)
 		{
-			WaveManager waveManager = FindObjectOfType<WaveManager>();
-			waveManager.currentRating = difficultyRatingAtBegginingOfWave;
 			waveManager.spawnShardAtDifficultyRating = shardDifficultyRatingAtBegginingOfWave;
 		}
 	}
