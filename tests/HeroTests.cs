@@ -39,6 +39,13 @@ public class HeroTests
 		Play.Seconds(0.5f);
 		Play.Press(KeyCode.Space);
 		Assert.Equal(AbduTimedStates.Rolling, a.timedState);
+		// Straight up the screen is a direction too; a hero lifted onto an enemy lands on the floor again.
+		Play.Hold("Vertical", -1f, 0.5f);
+		Play.Hold("Vertical", 1f, 0.5f);
+		Assert.Equal(1f, a.transform.forward.z, 2);
+		a.transform.position += Vector3.up * 0.85f;
+		Play.Frames(2);
+		Assert.Equal(0f, a.transform.position.y);
 		Play.NoErrors();
 	}
 
@@ -74,7 +81,12 @@ public class HeroTests
 		Play.Press(KeyCode.J);
 		Play.Seconds(0.3f);
 		Assert.Equal(new[] { 5, 20 }, Hp(s));
-		Hold(KeyCode.J, 1.1f);
+		Engine.SetKey(KeyCode.J, true);
+		Play.Seconds(0.65f);
+		ChargingRangeEffect c = LevelManager.abdu.GetComponentInChildren<ChargingRangeEffect>();
+		Assert.Equal((true, false), (c.phaseOne.gameObject.activeSelf, c.phaseTwo.gameObject.activeSelf));
+		Hold(KeyCode.J, 0.45f);
+		Assert.Equal((true, "Mud"), (c.PhaseThree.gameObject.activeSelf, c.phaseOneMud.renderer.material.mainTexture.name));
 		Play.Seconds(0.5f);
 		Assert.Empty(LevelManager.agents.Intersect(s));
 	}

@@ -96,7 +96,8 @@ public class MenuTests
 		Assert.Equal("Restart", Selected);
 		Play.Press(KeyCode.Return);
 		Assert.NotSame(ui, InGameUIManager.instance);
-		Assert.Equal((3, 0), (Application.loadedLevel, PlayerPrefs.GetInt("StrengthTier", 9)));
+		// The restart's rating of 30 reaches the first shard's threshold at once.
+		Assert.Equal((3, 0, 50f), (Application.loadedLevel, PlayerPrefs.GetInt("StrengthTier", 9), WaveManager.instance.spawnShardAtDifficultyRating));
 
 		Play.Seconds(1f);
 		Play.Press(KeyCode.Escape);

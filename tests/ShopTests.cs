@@ -105,11 +105,13 @@ public class ShopTests
 		Abdu abdu = Play.Level();
 		abdu.myAgent.health.ReduceHealth(80, AttackTypes.Melee);
 		abdu.currentShards = 20;
+		abdu.currentSouls = 10;
+		Object.FindObjectOfType<GameEconomyManager>().BuyStrength();
 		System.Func<object> speed = () => (float)System.Math.Round(abdu.currentProperties.movement.speed, 2);
 		// Souls dropped for 4 by a dead enemy far from the hero.
 		int drop() { int d = 0; SoulSpawner.OnSoulDrop h = n => d = n; SoulSpawner.instance.onSoulDrop += h; SoulSpawner.instance.SpawnSouls(4, new Vector3(0f, 0f, -90f)); SoulSpawner.instance.onSoulDrop -= h; return d; }
 		var glyphs = new (int row, int col, System.Func<object> read, object on, object off)[] {
-			(1, 1, () => abdu.percentIncreaseInDamage, 0.5f, 0f),
+			(1, 1, () => (abdu.percentIncreaseInDamage, abdu.meleeDamage), (0.5f, 14f), (0f, 12f)),
 			(1, 2, () => (abdu.percentIncreaseInMeleeDamage, abdu.percentIncreaseInRangeDamage), (0.2f, 0.2f), (0f, 0f)),
 			(1, 3, () => (AgentStatsConversion.npcDamageIncrease, drop()), (0.25f, 6), (0f, 4)),
 			(2, 1, () => abdu.myAgent.health.currentHealth, 22, 22),

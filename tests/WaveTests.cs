@@ -95,10 +95,21 @@ public class WaveTests
 	}
 
 	[Fact]
+	public void SkeletonShootsFromItsCoverPoint()
+	{
+		Abdu a = Play.Level();
+		RangedSkeleton s = ((GameObject)Object.Instantiate(WaveManager.instance.enemyReferences.skeleton.gameObject, new Vector3(-10f, 0f, -7f), Quaternion.identity)).GetComponent<RangedSkeleton>();
+		Play.Seconds(12f);
+		Assert.Equal(EnemyBehaviour.TakeCover, s.enemyBehaviour);
+		Assert.True(a.myAgent.health.currentHealth < 100);
+	}
+
+	[Fact]
 	public void WavesRunFromSpawnPointsToTheWin()
 	{
 		Abdu a = Play.Level();
 		InGameUIManager ui = InGameUIManager.instance;
+		Assert.Equal(new[] { 2, 0, 1, 5 }, Object.FindObjectOfType<CountEnemys>().scarrabs);
 		Assert.True(ui.nextWaveMessage.gameObject.activeSelf);
 		Play.Press(KeyCode.N);
 		Play.Seconds(2.1f);
@@ -142,6 +153,7 @@ public class WaveTests
 	public void DeadEnemiesDropSoulsAndRatingDropsAShard()
 	{
 		Abdu a = Play.Level();
+		Assert.Equal(27f, WaveManager.instance.currentRating);
 		Play.Press(KeyCode.N);
 		Play.Seconds(6f);
 		Assert.Null(Object.FindObjectOfType<Shard>());
@@ -204,6 +216,16 @@ public class WaveTests
 		Play.Seconds(0.5f);
 		Assert.Equal(souls, LevelManager.abdu.currentSouls);
 		Assert.Equal(3, WaveManager.currentWaveNumber);
+		// A FreeRevive glyph equipped before a restart no longer pays the revive.
+		Play.Level().currentShards = 2;
+		GlyphManager.instance.Toggle(new Vector2(3, 2));
+		GlyphManager.instance.Toggle(new Vector2(3, 2));
+		InGameUIManager.instance.RestartGame();
+		Play.Seconds(0.5f);
+		GameManager.revives = 1;
+		Play.Press(KeyCode.N);
+		Fight.Die();
+		Assert.Equal("Death", Fight.Canvas());
 		Play.NoErrors();
 	}
 }
