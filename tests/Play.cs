@@ -19,7 +19,6 @@ static class Play
 		Application.dataPath = data;
 		Random.seed = seed;
 		foreach (var f in typeof(GameStates).GetFields()) f.SetValue(null, false);
-		GameEconomyManager.reviveCostFactor = 1f;
 		Scenes.Register();
 		Engine.LoadScene(index);
 	}
