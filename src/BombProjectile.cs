@@ -46,13 +46,13 @@ public class BombProjectile : MonoBehaviour {
 		
 		float startY = transform.position.y;
 		
-		// Stops within 0.5 units; a speed too high to land inside that band in one frame would
-		// overshoot and keep flying.
+		// Stops within 0.5 units; a step never goes past the distance left, so a fast projectile or
+		// a long frame cannot overshoot the band.
 		while (currentDistance > 0.5f)
 		{
 			currentDistance = GetDistanceFlat();
 			
-			transform.Translate(dir * speed * Time.deltaTime);
+			transform.Translate(dir * Mathf.Min(speed * Time.deltaTime, currentDistance));
 			
 			// The sine of a 0 to 180 degree ratio gives height 0 at both ends and arcHeight at the
 			// middle, e.g. halfway gives sin(90)=1.

@@ -26,17 +26,20 @@ public class ChamberCollider : MonoBehaviour {
 
 
 	/// <summary>
-	/// Any collider whose object carries Abdu sets the flag.
+	/// Any collider whose object carries Abdu sets the flag; it clears only when Abdu has left every
+	/// collider of the chamber.
 	/// </summary>
 	void OnTriggerEnter(Collider other){
 		if(other.gameObject.GetComponent<Abdu>()){
+			chamberZone.abduInColliders++;
 			chamberZone.isAbduIn = true;
 		}
 	}
 
 	void OnTriggerExit(Collider other){
 		if(other.gameObject.GetComponent<Abdu>()){
-			chamberZone.isAbduIn = false;
+			chamberZone.abduInColliders--;
+			chamberZone.isAbduIn = chamberZone.abduInColliders > 0;
 		}
 	}
 }

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class ChamberZone : MonoBehaviour {
 	public bool isAbduIn = false;
+	public int abduInColliders = 0;
 	public ChamberNames chamberName;
 	public bool isAccessible = true;
 

@@ -452,7 +452,7 @@ public class InGameUIManager : UIManager
 			// The hero dies for good when souls are short of the revive cost plus the souls won
 			// since the wave began. Else souls return to the wave-start count and the hero
 			// revives.
-			if(abdu.currentSouls < Mathf.CeilToInt(gameEconomyManager.reviveCost * GameManager.revives) * GameEconomyManager.reviveCostFactor + (LevelManager.abdu.currentSouls - GameManager.soulsAtBegginingOfWave))
+			if(abdu.currentSouls < Mathf.CeilToInt(gameEconomyManager.reviveCost * GameManager.revives * GameEconomyManager.reviveCostFactor) + (LevelManager.abdu.currentSouls - GameManager.soulsAtBegginingOfWave))
 			{
 				GameStates.isCutScene = true;
 				

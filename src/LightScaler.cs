@@ -22,13 +22,13 @@ public class LightScaler : MonoBehaviour {
         float startR = l.range;
 
         float t = 0.0f;
-        // Intensity and range both head for the same targetValue. Lerp clamps t / time at 1, so
-        // the last frame lands exactly on it. A time of zero skips the loop.
+        // Intensity and range, where their flags are set, head for the same targetValue. Lerp
+        // clamps t / time at 1, so the last frame lands exactly on it. A time of zero skips the loop.
         while (t < time)
         {
             t += Time.deltaTime;
-            l.intensity = Mathf.Lerp(startI, targetValue, t / time);
-            l.range = Mathf.Lerp(startR, targetValue, t / time);
+            if (intensity) l.intensity = Mathf.Lerp(startI, targetValue, t / time);
+            if (range) l.range = Mathf.Lerp(startR, targetValue, t / time);
             yield return null;
         }
     }

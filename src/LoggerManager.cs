@@ -45,7 +45,7 @@ public class LoggerManager : MonoBehaviour {
     static private int _potionsAtEndOfWave;
 
     string _folderName = "Playtest Data";
-    int numberOfGamesPlayed = 1;
+    static int numberOfGamesPlayed = 1;
 
 	string _glyphBoughtString = string.Empty;
 
@@ -127,9 +127,9 @@ public class LoggerManager : MonoBehaviour {
         {
 			CheckIfUpgraded ();
 			CheckIfGlyphBought ();
-            // Revived stored the revive time in this field. Subtracting it now gives the seconds
-            // spent outside the wave, which are later removed from the wave's elapsed time.
-            _timeWastedBetweenWaves = Time.time - _timeWastedBetweenWaves;
+            // Revived took the revive time off this field. Adding the restart time now adds the
+            // seconds spent outside the wave, which are later removed from the wave's elapsed time.
+            _timeWastedBetweenWaves += Time.time;
             _hasRevived = false;
         }
         if (LevelManager.abdu.state == AbduStates.Strafing)
@@ -216,7 +216,7 @@ public class LoggerManager : MonoBehaviour {
         _soulsDroppedPerWave[WaveManager.currentWaveNumber - 1] = 0;
         _shardsCollectedPerWave[WaveManager.currentWaveNumber - 1] = 0;
         _shardsDroppedPerWave[WaveManager.currentWaveNumber - 1] = 0;
-        _timeWastedBetweenWaves += Time.time;
+        _timeWastedBetweenWaves -= Time.time;
         if (LevelManager.abdu.state == AbduStates.Strafing)
             StrafeOff();
     }
@@ -233,8 +233,11 @@ public class LoggerManager : MonoBehaviour {
 		else {
 			if (_upgradesBought [WaveManager.currentWaveNumber - 1] == "[\"None\"]")
 				_upgradesBought [WaveManager.currentWaveNumber - 1] = "[\"";
-			else
+			else {
 				_upgradesBought [WaveManager.currentWaveNumber - 1] = _upgradesBought [WaveManager.currentWaveNumber - 1].Substring (0, _upgradesBought [WaveManager.currentWaveNumber - 1].Length - 1);
+				// The reopened entry already holds items, so a new one follows a comma.
+				_isUpgraded = true;
+			}
 		}
 
         // Only tiers above the last recorded tier are logged, so each upgrade appears once.
@@ -298,7 +301,8 @@ public class LoggerManager : MonoBehaviour {
 
 		_isGlyphBought = true;
 
-		if (_hasRevived && _glyphsBought[WaveManager.currentWaveNumber] != "[\"None\"]")
+		// Only the first glyph of the revived break reopens the stored entry.
+		if (_hasRevived && _glyphBoughtString == "[\"" && _glyphsBought[WaveManager.currentWaveNumber] != "[\"None\"]")
 		{
 			_glyphsBought[WaveManager.currentWaveNumber] = _glyphsBought [WaveManager.currentWaveNumber].Substring (0, _glyphsBought [WaveManager.currentWaveNumber].Length - 1);
 			_glyphBoughtString = ",\"";

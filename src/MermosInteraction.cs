@@ -45,8 +45,9 @@ public class MermosInteraction : MonoBehaviour {
             }
             yield return null;
         }
-        // Reset so the next call waits for a fresh press.
+        // Reset so the next call waits for a fresh press and shows the prompt again.
         _isInteracted = false;
+        _isInRadius = false;
         GameManager.instance.TalkedToMermos();
     }
 

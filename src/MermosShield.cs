@@ -18,9 +18,8 @@ public class MermosShield : MonoBehaviour {
 
 	void Update()
 	{
-		// Exact 100 turns the shield off, which only happens when currentSouls equals
-		// soulsNeededToWin.
-		if (shieldPercentage != 100.0f)
+		// 100 or more turns the shield off, once currentSouls reaches soulsNeededToWin.
+		if (shieldPercentage < 100.0f)
 		{
 			SetEmitterProperties();
 		}

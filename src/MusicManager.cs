@@ -143,6 +143,7 @@ public class MusicManager : MonoBehaviour
 			t += Time.deltaTime * speed;
 			yield return null;
 		}
+		a.volume = isFadeIn ? 1 : 0;
 
 		// Only the battle source is stopped after fading out; roaming keeps playing at volume 0.
 		if (!isFadeIn && a == battle)

@@ -592,9 +592,9 @@ public class NPCController : AgentBrain {
 			return false;
 		}
 
-		//Arbitrary value greater than the LOS
+		//Arbitrary value greater than the LOS, or the distance to the cover point I already hold
 		//can't use float max since that will mess with the comparisons later.
-		float shortestDist = 1000;
+		float shortestDist = currentCoverPoint ? DistanceToPosition(currentCoverPoint.transform.position) : 1000;
 
 		//grab list of cover points
 		for (int i = 0; i < _coverPoints.Length; i++){
@@ -609,8 +609,9 @@ public class NPCController : AgentBrain {
 				}else{
 					//are there any other cover points that are closer to me?
 					if (DistanceToPosition(_coverPoints[i].transform.position) < shortestDist){
-						//set my current cover to the closest
+						//set my current cover to the closest, and free the one I held
 						//(npc will go to the closest when they want to, they don't necessarily go to the closest any way)
+						currentCoverPoint.isBusy = false;
 						currentCoverPoint = _coverPoints[i];
 						//reset the shortest distance
 						shortestDist = DistanceToPosition(currentCoverPoint.transform.position);
@@ -668,6 +669,7 @@ public class NPCController : AgentBrain {
 	public void CancelCover(){
 		enemyBehaviour = EnemyBehaviour.AttackAbdu;
 		_currentCoverPoint.isBusy = false;
+		_currentCoverPoint = null;
 	}
 
 	//grab the position to spawn on
@@ -793,7 +795,9 @@ public class NPCController : AgentBrain {
 			//special case for mummy, before we go back to None state, we call an additional
 			//Break, a more fatigued state due to how quick they can rotate while breathing
 			Break();
-		}else{
+		}else if (timedState != NPCTimedStates.Stunned || !myAgent.isStunned){
+			// A stun that cut this cooldown short keeps its state; the stun's own cooldown clears
+			// isStunned before it ends here.
 			timedState = NPCTimedStates.None;
 		}
 	}

@@ -114,6 +114,11 @@ public class OfferingShrine : MonoBehaviour {
                 Destroy(e.gameObject);
             }
             activeRadius.gameObject.SetActive(false);
+            if (_isInRadius)
+            {
+                _isInRadius = false;
+                onRadiusExit();
+            }
         }
         // Inactive shops and glyph shrines return here and never react to the player; objectives
         // carry on.

@@ -52,9 +52,8 @@ public class Onuris : NPCController {
 
     void AttackAbdu()
     {
-        // The repeated behaviour check means Heal only reaches the attack if the behaviour is
-        // AttackAbdu.
-        if (enemyBehaviour == EnemyBehaviour.AttackAbdu)
+        // Heal reaches the attack too, while Abdu is inside the ward's heal radius.
+        if (enemyBehaviour == EnemyBehaviour.AttackAbdu || enemyBehaviour == EnemyBehaviour.Healing)
         {
             if (!IsTargetWithinAttackRange(abdu.transform.position))
             {

@@ -67,7 +67,7 @@ public class PharoahHead : NPCController
 				}
 			}
 		}
-		else if (timedState == NPCTimedStates.Stunned)
+		if (timedState == NPCTimedStates.Stunned)
         {
             //Stop Stunned
             StopMoving();

@@ -26,8 +26,8 @@ public class PointOfInterest : MonoBehaviour {
 
     // Update is called once per frame
 	void Update () {
-        // During waves nothing here runs, so no exit event fires when a wave starts and
-        // _isInRadius keeps its last value.
+        // During waves nothing here runs but the exit event, which fires once when a wave starts
+        // with the hero still inside.
         if (GameStates.isBetweenWaves && !GameStates.isCutScene)
         {
             if (Vector3.Distance(transform.position, inGameUIManager.abdu.transform.position) < radius)
@@ -68,6 +68,11 @@ public class PointOfInterest : MonoBehaviour {
                 _isInRadius = false;
                 onRadiusExit();
             }
+        }
+        else if (!GameStates.isCutScene && _isInRadius)
+        {
+            _isInRadius = false;
+            onRadiusExit();
         }
 	}
 

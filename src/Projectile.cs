@@ -75,7 +75,7 @@ public class Projectile : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		// Any collider that is not an agent ends the shot.
+		// Any collider that is not an agent ends the shot, once.
 		if(other.GetComponent<Agent>())
 		{
 			Agent a = other.GetComponent<Agent>();
@@ -101,6 +101,7 @@ public class Projectile : MonoBehaviour {
 					{
 						// A blocked front hit ends the shot even when it is piercing.
 						DestroyProjectile();
+						return;
 					}
 				}
 			}
@@ -110,10 +111,9 @@ public class Projectile : MonoBehaviour {
 		else
 		{
 			DestroyProjectile();
+			return;
 		}
 
-		// This can run after DestroyProjectile above; Destroy on an object already queued is
-		// harmless.
 		if(!isPiercing)
 		{
 			DestroyProjectile();

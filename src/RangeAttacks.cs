@@ -42,16 +42,17 @@ public class RangeAttacks : Attacks {
 	IEnumerator Attack(float damage, Quaternion rot)
 	{
 		_lastFired = Time.time;
+		float delay = instantiateIn;
 
 		if (instantiateIn > 0.1f)
 		{
-			// Jitter is added to the field, so the delay drifts over repeated shots.
+			// Jitter is added to this shot's delay only, so it stays around the configured value.
 			float random = Random.Range(-0.1f, 0.1f);
 			
-			instantiateIn += random;
+			delay += random;
 		}
 
-		yield return new WaitForSeconds(instantiateIn);
+		yield return new WaitForSeconds(delay);
 
 		if (!myOwner.isNPC)
 		{

@@ -118,37 +118,37 @@ public class SpawnManager : MonoBehaviour
 		Agent a;
 		if (e == EnemyType.Scarrab)
 		{
-			a = Instantiate(scarrab.gameObject, p.transform.position, scarrab.transform.rotation) as Agent;
+			a = Instantiate(scarrab, p.transform.position, scarrab.transform.rotation) as Agent;
 			aliveEnemies.Add(a);
 		}
 		else if (e == EnemyType.RangedSkeleton)
 		{
-			a = Instantiate(rangedSkeleton.gameObject, p.transform.position, rangedSkeleton.transform.rotation) as Agent;
+			a = Instantiate(rangedSkeleton, p.transform.position, rangedSkeleton.transform.rotation) as Agent;
 			aliveEnemies.Add(a);
 		}
 		else if (e == EnemyType.PharoahHead)
 		{
-			a = Instantiate(pharoahHead.gameObject, p.transform.position, pharoahHead.transform.rotation) as Agent;
+			a = Instantiate(pharoahHead, p.transform.position, pharoahHead.transform.rotation) as Agent;
 			aliveEnemies.Add(a);
 		}
 		else if (e == EnemyType.Aten)
 		{
-			a = Instantiate(aten.gameObject, p.transform.position, aten.transform.rotation) as Agent;
+			a = Instantiate(aten, p.transform.position, aten.transform.rotation) as Agent;
 			aliveEnemies.Add(a);
 		}
 		else if (e == EnemyType.Mummy)
 		{
-			a = Instantiate(mummy.gameObject, p.transform.position, mummy.transform.rotation) as Agent;
+			a = Instantiate(mummy, p.transform.position, mummy.transform.rotation) as Agent;
 			aliveEnemies.Add(a);
 		}
 		else if (e == EnemyType.Hathor)
 		{
 			// Hathor and Onuris are not added to aliveEnemies.
-			a = Instantiate(hathor.gameObject, p.transform.position, hathor.transform.rotation) as Agent;
+			a = Instantiate(hathor, p.transform.position, hathor.transform.rotation) as Agent;
 		}
 		else if (e == EnemyType.Onuris)
 		{
-			a = Instantiate(onuris.gameObject, p.transform.position, onuris.transform.rotation) as Agent;
+			a = Instantiate(onuris, p.transform.position, onuris.transform.rotation) as Agent;
 		}
 	}
 

@@ -346,6 +346,9 @@ public class UICanvas : MonoBehaviour {
 
 		_currentRowIndex = 1;
 		_currentColumnIndex = 1;
+		_maxRowIndex = 1;
+		_maxColumnIndex = 1;
+		_indexedElements.Clear();
 
 		_elements = transform.GetComponentsInChildren<UIElement>();
 

@@ -104,6 +104,17 @@ public class HeroTests
 		Hold(KeyCode.K, 0.5f);
 		Play.Seconds(0.6f);
 		Assert.Empty(LevelManager.agents.Intersect(s));
+		// An arrow that a front shield blocks ends once; shots keep their configured wind-up.
+		Abdu a = Play.Level();
+		a.basicRangeAttack.instantiateIn = 0.3f;
+		Object.Instantiate(WaveManager.instance.enemyReferences.onuris.gameObject, a.transform.position + a.transform.forward * 6f, Quaternion.LookRotation(-a.transform.forward));
+		Play.Seconds(1.1f);
+		Play.Press(KeyCode.K);
+		Play.Seconds(0.5f);
+		Assert.Single(Object.FindObjectsOfType<EventorSchedule>(), e => e.name.StartsWith("ArrowImpact"));
+		Play.Press(KeyCode.K);
+		Play.Seconds(0.5f);
+		Assert.Equal(0.3f, a.basicRangeAttack.instantiateIn);
 	}
 
 	[Fact]

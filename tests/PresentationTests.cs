@@ -49,17 +49,51 @@ public class PresentationTests
 		Play.Level();
 		Play.Press(KeyCode.N);
 		Fight.ClearWave();
-		Play.Press(KeyCode.Escape);
-		Play.Seconds(1f);
-		Play.Hold("Vertical", -1f, 0.1f);
-		Play.Hold("Vertical", -1f, 0.1f);
-		Play.Press(KeyCode.Return);
+		InGameUIManager.instance.RestartGame();
+		Play.Frames(3);
 		string[] files = Directory.GetFiles(Path.Combine(Application.dataPath, "Playtest Data"), "*-Game-1.JSON");
 		string json = File.ReadAllText(Assert.Single(files));
 		Assert.Contains("\"waveNo\":[1],", json);
 		Assert.Contains("\"soulsDrop\":[10],", json);
 		Assert.Matches("\"elapsedTime\":\\[[1-9]\\d*\\]", json);
 		Assert.Equal(2, PlayerPrefs.GetInt("GamesPlayed"));
+		// Game 2: wave 2 is revived twice, with more bought before each restart of it.
+		Play.Press(KeyCode.N);
+		Fight.ClearWave();
+		Fight.Talk();
+		LevelManager.abdu.currentSouls = 500;
+		LevelManager.abdu.currentShards = 10;
+		Object.FindObjectOfType<GameEconomyManager>().BuyStrength();
+		GlyphManager.instance.Toggle(new Vector2(1, 1));
+		float inWave = -Time.time;
+		Play.Press(KeyCode.N);
+		for (int revive = 0; revive < 2; revive++) {
+			Fight.Die();
+			inWave += Time.time;
+			Play.Press(KeyCode.Return);
+			Play.Seconds(revive == 0 ? 8f : 1f);
+			if (revive == 0) {
+				LevelManager.abdu.currentShards = 10;
+				Object.FindObjectOfType<GameEconomyManager>().BuyDexterity();
+				GlyphManager.instance.Toggle(new Vector2(2, 1));
+				GlyphManager.instance.Toggle(new Vector2(3, 1));
+			}
+			inWave -= Time.time;
+			Play.Press(KeyCode.N);
+		}
+		Fight.ClearWave();
+		inWave += Time.time;
+		Play.Press(KeyCode.Escape);
+		Play.Seconds(1f);
+		Play.Hold("Vertical", -1f, 0.1f);
+		Play.Hold("Vertical", -1f, 0.1f);
+		Play.Press(KeyCode.Return);
+		json = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(Application.dataPath, "Playtest Data"), "*-Game-2.JSON")));
+		Assert.Contains("\"revives\":[0,2],", json);
+		Assert.Contains("\"upgrades\":[[\"None\"],[\"T1STR\",\"T1DEX\"]],", json);
+		Assert.Contains("\"glyphBought\":[[\"None\"],[\"STR01\",\"VIT01\",\"MIS01\"]],", json);
+		Assert.InRange(int.Parse(System.Text.RegularExpressions.Regex.Match(json, "\"elapsedTime\":\\[\\d+,(\\d+)\\]").Groups[1].Value), inWave - 1f, inWave + 1f);
+		Assert.Equal(3, PlayerPrefs.GetInt("GamesPlayed"));
 		Play.NoErrors();
 	}
 

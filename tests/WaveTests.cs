@@ -95,6 +95,34 @@ public class WaveTests
 	}
 
 	[Fact]
+	public void FastBombsLandHurtOnurisUnderAWardAttacksAndStunsStopTheHead()
+	{
+		Play.Level();
+		EnemyReferences r = WaveManager.instance.enemyReferences;
+		((BombProjectile)Object.Instantiate(r.mummy.aAttack.projectile, new Vector3(0f, 1.5f, 9.2f), Quaternion.identity)).speed = 60f;
+		Play.Seconds(1f);
+		Assert.Null(Object.FindObjectOfType<BombProjectile>());
+		Assert.NotNull(Object.FindObjectOfType<DOTToAbdu>());
+		Abdu a = Play.Level();
+		Agent o = ((GameObject)Object.Instantiate(r.onuris.gameObject, new Vector3(0f, 0f, 4f), Quaternion.identity)).GetComponent<Agent>();
+		Object.Instantiate(r.hathor.ward, Vector3.zero, Quaternion.identity);
+		Play.Seconds(1.1f);
+		o.health.ReduceHealth(30, AttackTypes.Melee);
+		Play.Seconds(4f);
+		Assert.Equal(EnemyBehaviour.Healing, o.GetComponent<Onuris>().enemyBehaviour);
+		Assert.True(a.myAgent.health.currentHealth < 100);
+		Play.Level();
+		Agent h = ((GameObject)Object.Instantiate(r.pharoahHead.gameObject, new Vector3(0f, 0f, 14f), Quaternion.identity)).GetComponent<Agent>();
+		Play.Seconds(1.5f);
+		h.Stun(2f);
+		Play.Frames(1);
+		Vector3 at = h.transform.position;
+		Play.Seconds(1f);
+		Assert.Equal(at, h.transform.position);
+		Play.NoErrors();
+	}
+
+	[Fact]
 	public void SkeletonShootsFromItsCoverPoint()
 	{
 		Abdu a = Play.Level();
@@ -102,6 +130,11 @@ public class WaveTests
 		Play.Seconds(12f);
 		Assert.Equal(EnemyBehaviour.TakeCover, s.enemyBehaviour);
 		Assert.True(a.myAgent.health.currentHealth < 100);
+		// Too near, it leaves its cover and holds at most one point while it looks again.
+		Fight.WalkTo(s.transform.position);
+		Play.Seconds(1f);
+		Assert.Equal(EnemyBehaviour.AttackAbdu, s.enemyBehaviour);
+		Assert.True(Object.FindObjectsOfType<CoverPoint>().Count(c => c.isBusy) < 2);
 	}
 
 	[Fact]
@@ -130,6 +163,22 @@ public class WaveTests
 		Play.Seconds(6f);
 		Assert.Equal("Win", Fight.Canvas());
 		Play.NoErrors();
+	}
+
+	[Fact]
+	public void ChamberHoldsTheHeroWhileAnyOfItsCollidersDoes()
+	{
+		Play.Level();
+		ChamberZone throne = Object.FindObjectsOfType<ChamberZone>().First(c => c.chamberName == ChamberNames.Throne);
+		GameObject g = new GameObject("ChamberCollider");
+		g.transform.parent = throne.transform;
+		g.transform.position = new Vector3(0f, 0f, 11f);
+		g.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 10f);
+		g.AddComponent<ChamberCollider>();
+		Fight.WalkTo(new Vector3(0f, 0f, 14f));
+		Assert.True(throne.isAbduIn);
+		Fight.WalkTo(new Vector3(0f, 0f, 17.2f));
+		Assert.False(throne.isAbduIn);
 	}
 
 	[Fact]
