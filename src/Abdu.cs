@@ -656,7 +656,7 @@ private bool _isCollectSoulSoundCD;
 		}
 		void SetTargetRotation()
 		{
-				myAgent.targetRotation = CalculationLab.ConvertDirectionRelativeToCam(GrabLeftAnalogueInput().normalized) + transform.position;
+				myAgent.lookAtPoint = CalculationLab.ConvertDirectionRelativeToCam(GrabLeftAnalogueInput().normalized) + transform.position;
 		}
 
 #endregion	
@@ -1171,17 +1171,16 @@ private bool _isCollectSoulSoundCD;
 				}
 				Agent closestTarget =null;
 			
-				float angle = 0;
-				float distance = 1000;
+				float targetDistance = 0;
+				float closestDistance = 1000;
 				for(int i =0; i<targetPossible.Count; i++)
 				{
-						// Despite its name, this holds the distance, not an angle. The starting
-						// value of 1000 means any target nearer than 1000 units can win.
-						angle = Vector3.Distance(targetPossible[i].transform.position,transform.position);
+						// The starting value of 1000 means any target nearer than 1000 units can win.
+						targetDistance = Vector3.Distance(targetPossible[i].transform.position,transform.position);
 			
-						if(angle<distance)
+						if(targetDistance<closestDistance)
 						{
-								distance = angle;
+								closestDistance = targetDistance;
 								
 								closestTarget = targetPossible[i];
 						}
@@ -1329,7 +1328,7 @@ private bool _isCollectSoulSoundCD;
 				_currentProperties.roll.rollSpeed = (_baseProperties.roll.rollSpeed * AgentStatsConversion.AgilityConversion(_currentProperties.stats.agility)+_baseProperties.roll.rollSpeed)*(1+_percentIncreaseInAgility);
 				// This sets the maximum health. Current health is refilled separately, as in
 				// UpgradeVitality and in Initialize after a revive.
-				myAgent.health.SetHealth((int)AgentStatsConversion.VitalityConversion(Mathf.Ceil(_currentProperties.stats.vitality)));
+				myAgent.health.SetMaxHealth((int)AgentStatsConversion.VitalityConversion(Mathf.Ceil(_currentProperties.stats.vitality)));
 		}
 	
 		/// <summary>
@@ -1506,7 +1505,7 @@ private bool _isCollectSoulSoundCD;
 						return;
 				}
 				Vector3 pos1 = spawnPointForArrow.position;
-				LayerMask lay = ~(1 << 10 | 1 << 11 | 1 << 14 | 1 << 15);
+				LayerMask layersToCheck = ~(1 << 10 | 1 << 11 | 1 << 14 | 1 << 15);
 				RaycastHit hit;
 				
 				// No lock-on target was found, so the line follows the weapon's facing. Otherwise,
@@ -1518,7 +1517,7 @@ private bool _isCollectSoulSoundCD;
 				Vector3 pos2 = Vector3.zero;
 				// The line stops at the first hit within 14 units; if nothing is hit it stays at
 				// full length. Its start is flattened to ground height after the cast.
-				if(Physics.Raycast(pos1,_directionToDrawLineIn,out hit, _drawDistance, lay))
+				if(Physics.Raycast(pos1,_directionToDrawLineIn,out hit, _drawDistance, layersToCheck))
 				{
 						pos1.y = 0;
 						pos2 = pos1 + _directionToDrawLineIn * hit.distance;
@@ -1725,13 +1724,13 @@ private bool _isCollectSoulSoundCD;
 		/// </summary>
 		public bool IsObstacleToTarget(Vector3 target)
 		{
-				LayerMask lay = ~(1 << 12 | 1 << 15);
+				LayerMask layersToCheck = ~(1 << 12 | 1 << 15);
 				RaycastHit hit;
 				Vector3 pos = transform.position;
 				pos.y = 0.6f;
 				target.y = 0.6f;
 				
-				if(Physics.Raycast(pos,(target-pos).normalized,out hit, Vector3.Distance(pos,target),lay))
+				if(Physics.Raycast(pos,(target-pos).normalized,out hit, Vector3.Distance(pos,target),layersToCheck))
 				{
 						return true;
 				}

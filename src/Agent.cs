@@ -8,10 +8,10 @@ public class Agent : MonoBehaviour {
     private bool _isShielded;
     private Vector3 _currentVelocity = Vector3.zero;
     private Vector3 _targetVelocity = Vector3.zero;
-    private Vector3 _targetRotation = Vector3.zero;
+    private Vector3 _lookAtPoint = Vector3.zero;
     private Vector3 _currentDestination;
     private Health _health;
-    private WaveManager _spawnManager;
+    private WaveManager _waveManager;
     private HealingWard _healingWard;
     private bool _isInvincible;
     private int _dodgeChance;
@@ -55,20 +55,20 @@ public class Agent : MonoBehaviour {
         get { return _targetVelocity; }
         set { _targetVelocity = value; }
     }
-    public Vector3 targetRotation
+    public Vector3 lookAtPoint
     {
-        get { return _targetRotation; }
-        set { _targetRotation = value; }
+        get { return _lookAtPoint; }
+        set { _lookAtPoint = value; }
     }
     public Health health
     {
         get { return _health; }
         set { _health = value; }
     }
-    public WaveManager spawnManager
+    public WaveManager waveManager
     {
-        get { return _spawnManager; }
-        set { _spawnManager = value; }
+        get { return _waveManager; }
+        set { _waveManager = value; }
     }
     public HealingWard healingWard
     {
@@ -96,9 +96,9 @@ public class Agent : MonoBehaviour {
         // Requires agentBrain to be assigned in the inspector; a null brain throws here.
         agentBrain.myAgent = this;
         _health = gameObject.GetComponent<Health>();
-        _spawnManager = GameObject.FindObjectOfType<WaveManager>();
+        _waveManager = GameObject.FindObjectOfType<WaveManager>();
         // Vitality is scaled by vitalityFactor, then truncated; vitality 12 gives 120 max health.
-        _health.SetHealth((int)AgentStatsConversion.VitalityConversion(agentProperties.agentProperties.stats.vitality));
+        _health.SetMaxHealth((int)AgentStatsConversion.VitalityConversion(agentProperties.agentProperties.stats.vitality));
         _health.FullHealth();
         // Health reads isInvincible and dodgeChance through its owner, so this must be set before
         // any damage.
@@ -107,10 +107,10 @@ public class Agent : MonoBehaviour {
 
 	public void Rotate (float rotationSpeed) {
         // Skips rotation when the look target equals our own position, where no direction exists.
-        if (_targetRotation == transform.position) { return; }
-        Quaternion targetRotation = CalculationLab.CreateRotationToLookAt(_targetRotation, this.transform.position);
+        if (_lookAtPoint == transform.position) { return; }
+        Quaternion targetRotation = CalculationLab.CreateRotationToLookAt(_lookAtPoint, this.transform.position);
         // A target straight above or below us gives no direction on the ground plane, so no rotation.
-        if (_targetRotation.x == transform.position.x && _targetRotation.z == transform.position.z) { return; }
+        if (_lookAtPoint.x == transform.position.x && _lookAtPoint.z == transform.position.z) { return; }
         // Lerp with deltaTime times speed eases toward the target each frame instead of snapping.
         transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * rotationSpeed);
 	}
@@ -120,11 +120,11 @@ public class Agent : MonoBehaviour {
         if (_currentVelocity == Vector3.zero) { return; }
         transform.Translate(_currentVelocity*Time.deltaTime, Space.World);
     }
-    public void UpdateDestination(UnityEngine.NavMeshAgent myAgent, Vector3 target)
+    public void UpdateDestination(UnityEngine.NavMeshAgent navMeshAgent, Vector3 target)
     {
         // The destination is cached so other code can read it without querying the NavMeshAgent.
         _currentDestination = target;
-        myAgent.SetDestination(target);
+        navMeshAgent.SetDestination(target);
     }
 
     public float stunDuration

@@ -30,7 +30,7 @@ public partial class AnimationController : MonoBehaviour
 	public void Play(AnimationNames a)
 	{
 
-		AnimationContainer myContainer = GrabAnimationController(a);
+		AnimationContainer myContainer = GrabAnimationContainer(a);
 
 		if(!myContainer)
 		{
@@ -180,7 +180,7 @@ public partial class AnimationController : MonoBehaviour
 
 
 
-	AnimationContainer GrabAnimationController(AnimationNames a)
+	AnimationContainer GrabAnimationContainer(AnimationNames a)
 	{
 		if(a == AnimationNames.Idle)
 			return idle;

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class Dial : MonoBehaviour {
 	
-	private bool _stopCo = false;
+	private bool _isTicking = false;
 	
 	void Start () {
 		renderer.enabled = false;
@@ -15,18 +15,18 @@ public class Dial : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Drains _Pie from 1 to 0 over time seconds; Disable clears _stopCo to end it early.
+	/// Drains _Pie from 1 to 0 over time seconds; Disable clears _isTicking to end it early.
 	/// </summary>
 	public IEnumerator TickTock(float time) {
 		float cutoff = 1f;
-		float startTime = 0f;
+		float elapsed = 0f;
 		
-		_stopCo = true;
+		_isTicking = true;
 		
-		while(cutoff > 0f && _stopCo) {
-			startTime += Time.deltaTime;
+		while(cutoff > 0f && _isTicking) {
+			elapsed += Time.deltaTime;
 			
-			cutoff = (time - startTime) / time;
+			cutoff = (time - elapsed) / time;
 			cutoff = Mathf.Clamp01(cutoff);
 			renderer.material.SetFloat("_Pie", cutoff);
 			yield return null;
@@ -36,11 +36,11 @@ public class Dial : MonoBehaviour {
 	public void Disable() {
 		renderer.enabled = false;
 		renderer.material.SetFloat("_Pie", 1f);
-		_stopCo = false;
+		_isTicking = false;
 	}
 	
-	public void Enable(float t) {
+	public void Enable(float duration) {
 		renderer.enabled = true;
-		StartCoroutine(TickTock(t));
+		StartCoroutine(TickTock(duration));
 	}
 }

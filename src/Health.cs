@@ -18,7 +18,7 @@ public class Health : MonoBehaviour {
     public delegate void OnHealthZero();
     public event OnHealthZero onHealthZero;
 
-    public delegate void OnHit(AttackTypes t);
+    public delegate void OnHit(AttackTypes attackType);
     public event OnHit onHit;
     
     public delegate void OnHealthGained();
@@ -30,16 +30,16 @@ public class Health : MonoBehaviour {
     /// <summary>
     /// Sets only the max and clamps current down; raising the max does not heal.
     /// </summary>
-    public void SetHealth (int n)
+    public void SetMaxHealth (int amount)
     {
-        _maxHealth = n;
+        _maxHealth = amount;
         if (_currentHealth > _maxHealth) { _currentHealth = _maxHealth; }
     }
     public void FullHealth()
     {
         _currentHealth = _maxHealth; ;
     }
-    public void ReduceHealth(int n , AttackTypes t)
+    public void ReduceHealth(int damage , AttackTypes attackType)
     {
         // Order matters: invincibility, then dodge, then the dead check, so a dead agent can still
         // raise onDodge.
@@ -50,7 +50,7 @@ public class Health : MonoBehaviour {
         }
         // Already at zero: no further damage or second death event.
         if (_currentHealth < 1) { return; }
-        _currentHealth -= n;
+        _currentHealth -= damage;
         // Health is clamped at zero and onHealthZero fires once, instead of onHit.
         if (_currentHealth < 1)
         {
@@ -62,13 +62,13 @@ public class Health : MonoBehaviour {
         }
         else
         {
-            if (onHit != null) { onHit(t); }
+            if (onHit != null) { onHit(attackType); }
         }
     }
-    public void GainHealth(int n)
+    public void GainHealth(int amount)
     {
-        // Healing that reaches or passes max is clamped and raises no onHealthGained.
-        _currentHealth += n;
+        // Healing that passes max is clamped and raises no onHealthGained; landing on max raises it.
+        _currentHealth += amount;
         if (_currentHealth > _maxHealth) { _currentHealth = _maxHealth; }
         else
         {

@@ -34,7 +34,7 @@ public class InGameUIManager : UIManager
 		}
 	}
 	
-	private WaveManager spawnManager;
+	private WaveManager waveManager;
 	
 	private GlyphManager glyphManager;
 	
@@ -101,7 +101,7 @@ public class InGameUIManager : UIManager
 		// Death is driven by the hero's health reaching zero, not polled.
 		_abdu.myAgent.health.onHealthZero += Death;
 		
-		spawnManager = FindObjectOfType<WaveManager>();
+		waveManager = FindObjectOfType<WaveManager>();
 		
 		glyphManager = FindObjectOfType<GlyphManager>();
 		
@@ -129,9 +129,9 @@ public class InGameUIManager : UIManager
 			offeringShrines[i].onInteract += Interact;
 		}
 		#endregion
-		if(spawnManager)
+		if(waveManager)
 		{
-			spawnManager.onNewWave += HideNextWaveMessage;
+			waveManager.onNewWave += HideNextWaveMessage;
 		}
 	}
 	

@@ -247,7 +247,7 @@ public class NPCController : AgentBrain {
 			return;
 		}
 		// The target is a point one unit from the NPC toward the given position, in world space.
-		myAgent.targetRotation = (position - transform.position).normalized + transform.position;
+		myAgent.lookAtPoint = (position - transform.position).normalized + transform.position;
 		myAgent.Rotate(_currentProperties.movement.rotationSpeed);
 	}
 
@@ -450,7 +450,7 @@ public class NPCController : AgentBrain {
 		foreach (Renderer g in gs){
 			g.enabled = false;
 		}
-		EventorSchedule e = Instantiate(npcEvents.eventOnSpawn, transform.position + Vector3.up * .2f, npcEvents.eventOnSpawn.transform.rotation) as EventorSchedule;
+		Instantiate(npcEvents.eventOnSpawn, transform.position + Vector3.up * .2f, npcEvents.eventOnSpawn.transform.rotation);
 		StartCoroutine(GoldenScarrabDissapear());
 	}
 	private IEnumerator GoldenScarrabDissapear(){
@@ -564,10 +564,10 @@ public class NPCController : AgentBrain {
 
 		myPos.y = .6f;
 
-		Vector3 tg = target;
-		tg.y = .6f;
+		Vector3 targetPos = target;
+		targetPos.y = .6f;
 		//if the first thing I hit is abdu, nothing is in the way
-		if (Physics.Raycast(myPos, (tg - myPos).normalized, out hit, 20, layersToCheck)){
+		if (Physics.Raycast(myPos, (targetPos - myPos).normalized, out hit, 20, layersToCheck)){
 			// Clear only when Abdu is the first thing hit. A miss within 20 units also counts as
 			// blocked.
 			if (hit.transform.GetComponent<Abdu>()){
@@ -640,7 +640,7 @@ public class NPCController : AgentBrain {
 
 	//grab all the cover points in a level
 	public void GatherAllCoverPoints(){
-		_coverPoints = FindObjectsOfType<CoverPoint>() as CoverPoint[];
+		_coverPoints = FindObjectsOfType<CoverPoint>();
 	}
 
 	//go to a cover point
@@ -729,8 +729,8 @@ public class NPCController : AgentBrain {
 			}
 
 			//pick random point and return transform
-			int randMax = UnityEngine.Random.Range(0, _validSpawnPointsToPick.Count);
-			return _validSpawnPointsToPick[randMax].transform.position;
+			int randIndex = UnityEngine.Random.Range(0, _validSpawnPointsToPick.Count);
+			return _validSpawnPointsToPick[randIndex].transform.position;
 		}
 
 		//pick random point and return transform
@@ -861,7 +861,7 @@ public class NPCController : AgentBrain {
 
 		if (!myAgent.healingWard){
 			//attack after dodging, an NPC does not dodge while healing
-			bool _isAttackAfterDodge = false;
+			bool isAttackAfterDodge = false;
 
 			// Stops 1 unit short of Abdu, clamped at 0. When Abdu is within dodge range, the NPC
 			// stops in front of him and melees.
@@ -873,7 +873,7 @@ public class NPCController : AgentBrain {
 			if (distanceToAbdu > dodgeDistance){
 				distanceToCover = dodgeDistance;
 			}else if (distanceToAbdu <= dodgeDistance){
-				_isAttackAfterDodge = true;
+				isAttackAfterDodge = true;
 				distanceToCover = distanceToAbdu;
 			}
 
@@ -915,7 +915,7 @@ public class NPCController : AgentBrain {
 			StopMoving();
 
 			transform.localScale = Vector3.one;
-			if (_isAttackAfterDodge){
+			if (isAttackAfterDodge){
 				MeleeAttack();
 			}
 			
@@ -989,6 +989,6 @@ public class NPCController : AgentBrain {
 		foreach (Renderer r in rs){
 			r.enabled = false;
 		}
-		EventorSchedule e = Instantiate(npcEvents.eventOnSpawn, transform.position + Vector3.up * .2f, npcEvents.eventOnSpawn.transform.rotation) as EventorSchedule;
+		Instantiate(npcEvents.eventOnSpawn, transform.position + Vector3.up * .2f, npcEvents.eventOnSpawn.transform.rotation);
 	}
 }
