@@ -61,9 +61,9 @@ public class ChamberZone : MonoBehaviour {
 	/// <summary>
 	/// Appends without removing duplicates. Every ChamberCollider child adds its own points here.
 	/// </summary>
-	public void AddSpawnPoints(List<SpawnPoint> p){
-		for(int i = 0 ; i < p.Count ; i++){
-			_mySpawnPoints.Add(p[i]);
+	public void AddSpawnPoints(List<SpawnPoint> spawnPoints){
+		for(int i = 0 ; i < spawnPoints.Count ; i++){
+			_mySpawnPoints.Add(spawnPoints[i]);
 		}
 	}
 

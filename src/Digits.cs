@@ -107,7 +107,7 @@ public class Digits : MonoBehaviour
 		myNumber = number;
 		
 		int k = numberOfDigits - 1;
-		float num = number;
+		float remainder = number;
 
 		if(digits.Length > 1)
 		{
@@ -156,14 +156,14 @@ public class Digits : MonoBehaviour
 		// leaving 2 for place 0.
 		for (int i = k; i >= 0; i--)
 		{
-			float div = num / Mathf.Pow(10,i);
+			float div = remainder / Mathf.Pow(10,i);
 			int texNum = (int) div;
 
 			digits[i].renderer.material.mainTexture = textures[texNum];
 			
 			if(i != 0)
 			{
-				num -= (int) div * Mathf.Pow(10,i);
+				remainder -= (int) div * Mathf.Pow(10,i);
 			}
 		}
 	}

@@ -12,9 +12,9 @@ public class EventorJobObjectDestroyDetails : EventorJobDetailsBase {
 	/// The caller receives the clone, which is destroyed destroyDelay seconds later.
 	/// </summary>
 	public Transform SpawnAndDestroy(Transform t, Vector3 p, Quaternion q) {
-		Transform trans = Object.Instantiate(t, p, q) as Transform;
-		Object.Destroy(trans.gameObject, destroyDelay);
+		Transform clone = Object.Instantiate(t, p, q) as Transform;
+		Object.Destroy(clone.gameObject, destroyDelay);
 		
-		return trans;
+		return clone;
 	}
 }

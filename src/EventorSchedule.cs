@@ -25,10 +25,10 @@ public class EventorSchedule : MonoBehaviour {
 	}
 
 	public static EventorSchedule RunAtTransformAsChild(EventorSchedule schedule, Transform parent) {
-		EventorSchedule s = Instantiate(schedule, parent.position, schedule.transform.rotation) as EventorSchedule;
-		s.transform.parent = parent;
-		s.Run();
+		EventorSchedule clone = Instantiate(schedule, parent.position, schedule.transform.rotation) as EventorSchedule;
+		clone.transform.parent = parent;
+		clone.Run();
 
-		return s;
+		return clone;
 	}
 }

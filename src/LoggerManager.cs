@@ -472,19 +472,19 @@ public class LoggerManager : MonoBehaviour {
 
         if (!Directory.Exists(Application.dataPath + "/" + _folderName + "/"))
             Directory.CreateDirectory(Application.dataPath + "/" + _folderName + "/");
-        string M = System.DateTime.Now.Month.ToString();
-        string D = System.DateTime.Now.Day.ToString();
-        if (M.Length == 1)
-            M = "0" + System.DateTime.Now.Month.ToString();
-        if (D.Length == 1)
-            D = "0" + System.DateTime.Now.Day.ToString();
+        string month = System.DateTime.Now.Month.ToString();
+        string day = System.DateTime.Now.Day.ToString();
+        if (month.Length == 1)
+            month = "0" + System.DateTime.Now.Month.ToString();
+        if (day.Length == 1)
+            day = "0" + System.DateTime.Now.Day.ToString();
 
         // The file name is year-month-day, then the player identifier, then the game number. Month
         // and day are padded to two digits.
-        FileStream FileStream = File.OpenWrite(Application.dataPath + "/" + _folderName + "/" + System.DateTime.Now.Year.ToString() + "-" + M + "-" + D + "-" + PlayerPrefs.GetString("Identifier", string.Empty) + "-Game-" + numberOfGamesPlayed.ToString() + ".JSON");
-        TextWriter TextWriter = new StreamWriter(FileStream);
-        TextWriter.WriteLine("{");
-        TextWriter.WriteLine("\t\"id\":\"" + PlayerPrefs.GetString("Identifier", string.Empty) + "#" + numberOfGamesPlayed.ToString() + "\",");
+        FileStream fileStream = File.OpenWrite(Application.dataPath + "/" + _folderName + "/" + System.DateTime.Now.Year.ToString() + "-" + month + "-" + day + "-" + PlayerPrefs.GetString("Identifier", string.Empty) + "-Game-" + numberOfGamesPlayed.ToString() + ".JSON");
+        TextWriter writer = new StreamWriter(fileStream);
+        writer.WriteLine("{");
+        writer.WriteLine("\t\"id\":\"" + PlayerPrefs.GetString("Identifier", string.Empty) + "#" + numberOfGamesPlayed.ToString() + "\",");
 
         string[] names = new string[] { "waveNo", "soulsDrop", "soulsCol", "shardsDrop", "shardsCol", "healthLost", "potionsUsed", "revives", "upgrades", "potionsBought", "glyphBought", "melee", "meleeCh", "range", "rangeCh", "strafeTime", "elapsedTime" };
         for (int j = 0; j < names.Length; j++)
@@ -625,12 +625,12 @@ public class LoggerManager : MonoBehaviour {
             else
                 tempStr += "]";
 
-            TextWriter.WriteLine(tempStr);
+            writer.WriteLine(tempStr);
         }
 
-        TextWriter.WriteLine("}");
-        TextWriter.Flush();
-        TextWriter.Close();
+        writer.WriteLine("}");
+        writer.Flush();
+        writer.Close();
         // The game counter is saved so that the next game gets a new file name.
         numberOfGamesPlayed++;
         PlayerPrefs.SetInt("GamesPlayed", numberOfGamesPlayed);
@@ -693,9 +693,9 @@ public class LoggerManager : MonoBehaviour {
                 {
                     // On the first game, a random identifier with its dots removed is stored and
                     // then used in every file name.
-                    String path = System.IO.Path.GetRandomFileName();
-                    path = path.Replace(".", String.Empty);
-                    PlayerPrefs.SetString("Identifier", path);
+                    String identifier = System.IO.Path.GetRandomFileName();
+                    identifier = identifier.Replace(".", String.Empty);
+                    PlayerPrefs.SetString("Identifier", identifier);
                 }
             }
 

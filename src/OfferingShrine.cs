@@ -19,7 +19,7 @@ public class OfferingShrine : MonoBehaviour {
     public POI poi;
     bool _isInRadius;
     public EventorSchedule interactionEvent, eventEffect;
-    EventorSchedule e;
+    EventorSchedule spawnedEffect;
     public delegate void OnRadiusEnter(POI poi);
     public event OnRadiusEnter onRadiusEnter;
     public delegate void OnRadiusExit();
@@ -98,10 +98,10 @@ public class OfferingShrine : MonoBehaviour {
             {
                 // The null check keeps a single effect instance; a destroyed one compares false,
                 // so it is spawned again on the next break.
-                if (!e)
+                if (!spawnedEffect)
                 {
-                    e = Instantiate(eventEffect, spawnEffect.transform.position, eventEffect.transform.rotation) as EventorSchedule;
-                    e.transform.parent = transform;
+                    spawnedEffect = Instantiate(eventEffect, spawnEffect.transform.position, eventEffect.transform.rotation) as EventorSchedule;
+                    spawnedEffect.transform.parent = transform;
                 }
             }
         }
@@ -109,9 +109,9 @@ public class OfferingShrine : MonoBehaviour {
         // frame.
         if (!GameStates.isBetweenWaves && !GameStates.isCutScene)
         {
-            if (e)
+            if (spawnedEffect)
             {
-                Destroy(e.gameObject);
+                Destroy(spawnedEffect.gameObject);
             }
             activeRadius.gameObject.SetActive(false);
             if (_isInRadius)
@@ -126,9 +126,9 @@ public class OfferingShrine : MonoBehaviour {
         {
             if (poi == POI.Shop || poi == POI.Glyphs)
             {
-                if (e)
+                if (spawnedEffect)
                 {
-                    Destroy(e.gameObject);
+                    Destroy(spawnedEffect.gameObject);
                     if (_isInRadius)
                     {
                         _isInRadius = false;
@@ -199,10 +199,10 @@ public class OfferingShrine : MonoBehaviour {
     /// </summary>
     public void LightFire()
     {
-        if (!e)
+        if (!spawnedEffect)
         {
-            e = Instantiate(eventEffect, spawnEffect.transform.position, eventEffect.transform.rotation) as EventorSchedule;
-            e.transform.parent = transform;
+            spawnedEffect = Instantiate(eventEffect, spawnEffect.transform.position, eventEffect.transform.rotation) as EventorSchedule;
+            spawnedEffect.transform.parent = transform;
         }
     }
 

@@ -13,7 +13,7 @@ public class Shard : MonoBehaviour
 
     public float lifeTime;
     float rotationSpeed = 180;
-    float t, tForTrail;
+    float timeAlive, tForTrail;
     float _collectDistance = 2;
     ShardTrailRenderer lastSpawn;
     public ShardTrailRenderer shardTrailRenderer;
@@ -58,9 +58,9 @@ public class Shard : MonoBehaviour
             // once.
             Destroy(gameObject);
         }
-        t += Time.deltaTime;
+        timeAlive += Time.deltaTime;
         tForTrail += Time.deltaTime;
-        if (t > lifeTime)
+        if (timeAlive > lifeTime)
         {
             if (lastSpawn)
             {
@@ -94,7 +94,7 @@ public class Shard : MonoBehaviour
 
     IEnumerator UpdateRoutine()
     {
-        while (t < lifeTime - blinkStartTime)
+        while (timeAlive < lifeTime - blinkStartTime)
         {
             yield return null;
         }

@@ -29,8 +29,8 @@ public class ShardTrailRenderer : MonoBehaviour
 	{
 		// Detach is called on every TimedDetachParent below this object before the object itself
 		// is destroyed.
-		TimedDetachParent[] componentsInChildren = base.GetComponentsInChildren<TimedDetachParent>();
-		foreach (TimedDetachParent timedDetachParent in componentsInChildren)
+		TimedDetachParent[] detachScripts = base.GetComponentsInChildren<TimedDetachParent>();
+		foreach (TimedDetachParent timedDetachParent in detachScripts)
 		{
 			timedDetachParent.Detach();
 		}

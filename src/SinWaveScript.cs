@@ -15,19 +15,19 @@ public class SinWaveScript : MonoBehaviour
 
 	private void Update()
 	{
-		float num;
+		float wave;
 		// With Abs the object stays between floatAroundPosition and floatAroundPosition +
 		// positionOffset; without it, it swings by ±positionOffset.
 		if (this.isUseAbs)
 		{
-			num = Mathf.Abs(Mathf.Sin(Time.time * this.speed));
+			wave = Mathf.Abs(Mathf.Sin(Time.time * this.speed));
 		}
 		else
 		{
-			num = Mathf.Sin(Time.time * this.speed);
+			wave = Mathf.Sin(Time.time * this.speed);
 		}
 		Vector3 position = base.transform.position;
-		position.y = num * this.positionOffset + this.floatAroundPosition;
+		position.y = wave * this.positionOffset + this.floatAroundPosition;
 		base.transform.position = position;
 	}
 }

@@ -48,7 +48,7 @@ public class SoulSpawner : MonoBehaviour
 	/// </summary>
 	public void SpawnSouls(int numberOfSouls, Vector3 position)
 	{
-		numberOfSouls = Mathf.CeilToInt((float)numberOfSouls * (1f + this._soulIncreaseFactor));
+		numberOfSouls = Mathf.CeilToInt(numberOfSouls * (1f + this._soulIncreaseFactor));
 		// Listeners receive the scaled count, before any soul exists.
 		if (this.onSoulDrop != null)
 		{
@@ -59,13 +59,13 @@ public class SoulSpawner : MonoBehaviour
 
 	private void Spawn(Soul s, int n, Vector3 pos)
 	{
-		float num = Mathf.Lerp(this.spawnRadiusMin, this.spawnRadiusMax, Mathf.Clamp01((float)n / 10f));
+		float r = Mathf.Lerp(this.spawnRadiusMin, this.spawnRadiusMax, Mathf.Clamp01(n / 10f));
 		for (int i = 0; i < n; i++)
 		{
-			Vector2 vector = UnityEngine.Random.insideUnitCircle * num;
-			Vector3 vector2 = new Vector3(vector.x, 0f, vector.y);
+			Vector2 rand = UnityEngine.Random.insideUnitCircle * r;
+			Vector3 offset = new Vector3(rand.x, 0f, rand.y);
 			Soul soul = UnityEngine.Object.Instantiate(s, pos, s.transform.rotation) as Soul;
-			soul.targetPosition = pos + vector2 + Vector3.up;
+			soul.targetPosition = pos + offset + Vector3.up;
 		}
 	}
 
@@ -74,7 +74,7 @@ public class SoulSpawner : MonoBehaviour
 	/// </summary>
 	private IEnumerator SpawnRoutine(Soul s, int n, Vector3 pos)
 	{
-		float r = Mathf.Lerp(this.spawnRadiusMin, this.spawnRadiusMax, Mathf.Clamp01((float)n / 10f));
+		float r = Mathf.Lerp(this.spawnRadiusMin, this.spawnRadiusMax, Mathf.Clamp01(n / 10f));
 		for (int i = 0; i < n; i++)
 		{
 			Vector2 rand = UnityEngine.Random.insideUnitCircle * r;

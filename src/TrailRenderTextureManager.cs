@@ -13,7 +13,7 @@ public class TrailRenderTextureManager : MonoBehaviour {
 	int xIndex;
 	int yIndex;
 	public float _time;
-	float t;
+	float elapsed;
 	
 	void Start()
 	{
@@ -28,7 +28,7 @@ public class TrailRenderTextureManager : MonoBehaviour {
 	
 	IEnumerator SetTextures()
 	{
-		while(t < _time)
+		while(elapsed < _time)
 		{
 			// change row
 			if(xIndex == columns)
@@ -54,13 +54,13 @@ public class TrailRenderTextureManager : MonoBehaviour {
 
 			xIndex++;
 
-			float tt = 0;
+			float frameElapsed = 0;
 
 			// Each frame shows for _time/totalFrames seconds.
-			while(tt < _time / totalFrames)
+			while(frameElapsed < _time / totalFrames)
 			{
-				tt += Time.deltaTime;
-				t += Time.deltaTime;
+				frameElapsed += Time.deltaTime;
+				elapsed += Time.deltaTime;
 				yield return null;
 			}
 

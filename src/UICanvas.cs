@@ -191,8 +191,8 @@ public class UICanvas : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Both states advance by the right scroll's length; the sequence ends when the right clip
-	/// finishes, even if the left clip is longer.
+	/// Both states advance by the same time, each against its own length; the sequence ends when
+	/// the right clip finishes, even if the left clip is longer.
 	/// </summary>
 	private void AnimationUpdate() {
 		_accumTime += _deltaTime;
@@ -242,8 +242,8 @@ public class UICanvas : MonoBehaviour {
 			sign = 0;
 		}
 
-		float _tempRow = _currentRowIndex;
-		float _tempColumn = _currentColumnIndex;
+		float previousRow = _currentRowIndex;
+		float previousColumn = _currentColumnIndex;
 
 		//first increment the row / column index every input signal
 		if(isRow) {
@@ -257,7 +257,7 @@ public class UICanvas : MonoBehaviour {
 		_currentColumnIndex = Mathf.Clamp(_currentColumnIndex, 1, _maxColumnIndex);
 
 		// At a grid edge clamping undoes the move, so nothing changes and the hover state stays.
-		if(_tempRow == _currentRowIndex && _tempColumn == _currentColumnIndex) {
+		if(previousRow == _currentRowIndex && previousColumn == _currentColumnIndex) {
 			return;
 		}
 

@@ -38,7 +38,7 @@ public class WaveManager : MonoBehaviour {
 
 	public int soulsNeededToWin = 15;
 	
-	private int n = 1;
+	private int _shardNumber = 1;
 	
 	private bool _isLastEnemyLeft = false;
 	private bool _isPickingSpawnPoint = false;
@@ -284,10 +284,10 @@ public class WaveManager : MonoBehaviour {
 						
 						// Hand-rolled timers replace WaitForSeconds so the objective check runs
 						// every frame.
-						float gtimer = 0f;
-						while(gtimer < wave.phases[i].groups[g].timeDelay && !_isObjectiveComplete) {
+						float groupDelayTimer = 0f;
+						while(groupDelayTimer < wave.phases[i].groups[g].timeDelay && !_isObjectiveComplete) {
 							
-							gtimer += Time.deltaTime;
+							groupDelayTimer += Time.deltaTime;
 							yield return null;
 							
 						}
@@ -301,10 +301,10 @@ public class WaveManager : MonoBehaviour {
 									
 									_isPickingSpawnPoint = false;
 									
-									float gete = 0f;
-									while(gete < wave.phases[i].groups[g].group.enemies[e].timeDelay && !_isObjectiveComplete) {
+									float enemyDelayTimer = 0f;
+									while(enemyDelayTimer < wave.phases[i].groups[g].group.enemies[e].timeDelay && !_isObjectiveComplete) {
 										
-										gete += Time.deltaTime;
+										enemyDelayTimer += Time.deltaTime;
 										yield return null;
 										
 									}
@@ -384,14 +384,14 @@ public class WaveManager : MonoBehaviour {
 				// at wave _countDifficultyRatingAtWave they always go far.
 				if(currentWaveNumber != _countDifficultyRatingAtWave) {
 					if(IsMoreThanOneRoomAccessible()) {
-						n ++;
+						_shardNumber ++;
 						SetActiveConditions(SpawnType.OutsideChamber);
 					}else {
-						n ++;
+						_shardNumber ++;
 						SetActiveConditions(SpawnType.FarFromAbdu);
 					}
 				}else {
-					n ++;
+					_shardNumber ++;
 					SetActiveConditions(SpawnType.FarFromAbdu);
 				}
 				
@@ -614,8 +614,6 @@ public class WaveManager : MonoBehaviour {
 	
 	private void SpawnEnemy(SpawnPoint p, EnemyType e) {
 		
-		Agent createdAgent;
-		
 		// Scatters each enemy in a square of side 2 × radiusOffset around the point so a group
 		// does not stack up.
 		Vector3 randomOffset = new Vector3(Random.Range(-p.radiusOffset, p.radiusOffset), 0f, Random.Range(-p.radiusOffset, p.radiusOffset));
@@ -623,69 +621,59 @@ public class WaveManager : MonoBehaviour {
         
         if (e == EnemyType.Scarrab)
         {
-            // The prefab's GameObject is cast to Agent, so createdAgent ends up null; the result
-            // is not used.
-            createdAgent =
-                Instantiate(
+            Instantiate(
                     enemyReferences.scarrab.gameObject,
                     randomPosition,
-                    enemyReferences.scarrab.transform.rotation) as Agent;
+                    enemyReferences.scarrab.transform.rotation);
         }
         else if (e == EnemyType.RangedSkeleton)
         {
-            createdAgent =
-                Instantiate(
+            Instantiate(
                     enemyReferences.skeleton.gameObject,
                     randomPosition,
-                    enemyReferences.skeleton.transform.rotation) as Agent;
+                    enemyReferences.skeleton.transform.rotation);
         }
         else if (e == EnemyType.PharoahHead)
         {
-            createdAgent =
-                Instantiate(
+            Instantiate(
                     enemyReferences.pharoahHead.gameObject,
                     randomPosition,
-                    enemyReferences.pharoahHead.transform.rotation) as Agent;
+                    enemyReferences.pharoahHead.transform.rotation);
         }
         else if (e == EnemyType.Aten)
         {
-            createdAgent =
-                Instantiate(
+            Instantiate(
                     enemyReferences.aten.gameObject,
                     randomPosition,
-                    enemyReferences.aten.transform.rotation) as Agent;
+                    enemyReferences.aten.transform.rotation);
         }
         else if (e == EnemyType.Mummy)
         {
-            createdAgent =
-                Instantiate(
+            Instantiate(
                     enemyReferences.mummy.gameObject,
                     randomPosition,
-                    enemyReferences.mummy.transform.rotation) as Agent;
+                    enemyReferences.mummy.transform.rotation);
         }
         else if (e == EnemyType.Hathor)
         {
-            createdAgent =
-                Instantiate(
+            Instantiate(
                     enemyReferences.hathor.gameObject,
                     randomPosition,
-                    enemyReferences.hathor.transform.rotation) as Agent;
+                    enemyReferences.hathor.transform.rotation);
         }
         else if (e == EnemyType.Onuris)
         {
-            createdAgent =
-                Instantiate(
+            Instantiate(
                     enemyReferences.onuris.gameObject,
                     randomPosition,
-                    enemyReferences.onuris.transform.rotation) as Agent;
+                    enemyReferences.onuris.transform.rotation);
         }
         else if (e == EnemyType.GoldenScarrab)
         {
-            createdAgent =
-                Instantiate(
+            Instantiate(
                     enemyReferences.goldenScarrab.gameObject,
                     randomPosition,
-                    enemyReferences.goldenScarrab.transform.rotation) as Agent;
+                    enemyReferences.goldenScarrab.transform.rotation);
         }
 	}
 	
