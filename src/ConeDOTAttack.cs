@@ -55,21 +55,14 @@ public class ConeDOTAttack : MonoBehaviour {
 		
 		_damage = damage * attackProperties.damageFactor;
 		
-		List<Agent> agents = new List<Agent>();
-
-		for (int i = 0; i < LevelManager.agents.Count; i++)
-		{
-			agents.Add(LevelManager.agents[i]);
-		}
-
 		float t = 0;
 
 		// Starts above damageCD so the first tick hits at once.
-		float attackRate = 10.0f;
+		float timeSinceLastTick = 10.0f;
 
 		while(t < attackProperties.duration)
 		{
-			if(attackRate > damageCD)
+			if(timeSinceLastTick > damageCD)
 			{
 				// The cone is checked on every tick, so turning during the breath changes who is
 				// hit.
@@ -78,11 +71,11 @@ public class ConeDOTAttack : MonoBehaviour {
 					LevelManager.abdu.myAgent.health.ReduceHealth((int)_damage, attackType);
 				}
 
-				attackRate = 0.0f;
+				timeSinceLastTick = 0.0f;
 			}
 
 			t += Time.deltaTime;
-			attackRate += Time.deltaTime;
+			timeSinceLastTick += Time.deltaTime;
 
 			yield return null;
 		}

@@ -14,7 +14,7 @@ public class MeleeWeapon : MonoBehaviour {
 		e.transform.parent = Abdu.instance.transform;
 
 		// Set after parenting, so the offset is one unit above the Abdu origin in its local space.
-		e.transform.localPosition = Vector3.zero + Vector3.up;
+		e.transform.localPosition = Vector3.up;
 		eventMeleeBasic = e;
 	}
 }

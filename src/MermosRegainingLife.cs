@@ -10,7 +10,7 @@ public class MermosRegainingLife : MonoBehaviour {
         {
             // With 22 waves, wave 11 gives 10/20 = 0.5, so the cutoff is 0.5; wave 1 gives the
             // highest cutoff, 1.
-            cutoffValue = (float)((float)WaveManager.currentWaveNumber - 1) / ((float)WaveManager.instance.enemyWaves.Length - 2);
+            cutoffValue = ((float)WaveManager.currentWaveNumber - 1) / ((float)WaveManager.instance.enemyWaves.Length - 2);
             if (cutoffValue < 0)
             {
                 cutoffValue = 0;

@@ -147,7 +147,7 @@ public class Mummy : NPCController
 
     void Heal()
     {
-        // This holds while Dodge is the current behaviour.
+        // Skipped while Dodge is the current behaviour.
         if (enemyBehaviour != EnemyBehaviour.Dodge)
         {
             if (myAgent.healingWard)

@@ -64,7 +64,7 @@ public class Onuris : NPCController {
             {
                 StopMoving();
 
-                // The mummy swings only when Abdu is in view; otherwise it turns to face him
+                // Onuris swings only when Abdu is in view; otherwise it turns to face him
                 // first.
                 if (IsTargetInFieldOfView(abdu.transform.position))
                 {
@@ -96,7 +96,7 @@ public class Onuris : NPCController {
         }
         else
         {
-            // With no ward, the mummy returns to attacking on the next frame.
+            // With no ward, Onuris returns to attacking on the next frame.
             enemyBehaviour = EnemyBehaviour.AttackAbdu;
         }
     }

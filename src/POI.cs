@@ -1,5 +1,5 @@
 /// <summary>
-/// Minimap marker kinds.
+/// Kinds of point of interest: each shows its own message, and the interact key acts by it.
 /// </summary>
 public enum POI {
 	Shop,

@@ -47,6 +47,6 @@ public class RangeAOEAttack : MonoBehaviour {
 		yield return new WaitForSeconds(instantiateIn);
 
 		// The rot argument is unused; the prefab's own rotation is applied.
-		BombProjectile p = Instantiate(projectile, spawnPoint.transform.position, projectile.transform.rotation) as BombProjectile;
+		Instantiate(projectile, spawnPoint.transform.position, projectile.transform.rotation);
 	}
 }

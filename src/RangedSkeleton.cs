@@ -17,8 +17,7 @@ public class RangedSkeleton : NPCController
 	{
 		base.Start();
 		GatherAllCoverPoints();
-		// Probability(100) gives a 100% chance, assuming a percent scale as with the 50 calls
-		// elsewhere, so every skeleton may take cover.
+		// Probability(100) is always true, so every skeleton may take cover.
 		_canTakeCover = Probability(100);
 		_isClockwise = Probability(50);
 	}

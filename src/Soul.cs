@@ -147,7 +147,7 @@ public class Soul : MonoBehaviour {
 
 			t += Time.deltaTime;
 
-			// dest <= 1
+			// within _collectDistance
 			if(Vector3.Distance(target, pos) < _collectDistance)
 			{
 				Abdu.instance.CollectSouls(1);

@@ -43,8 +43,7 @@ public class TintAnimator : MonoBehaviour {
                 float t = 0f;
                 while (t < 1)
                 {
-                    float alpha = renderer.material.GetColor("_TintColor").a;
-                    alpha = Mathf.Lerp(startAlpha, endAlpha, t);
+                    float alpha = Mathf.Lerp(startAlpha, endAlpha, t);
 
                     Color c = renderer.material.GetColor("_TintColor");
                     c.a = alpha;
@@ -57,8 +56,7 @@ public class TintAnimator : MonoBehaviour {
                 t = 0f;
                 while (t < 1)
                 {
-                    float alpha = renderer.material.GetColor("_TintColor").a;
-                    alpha = Mathf.Lerp(endAlpha, startAlpha, t);
+                    float alpha = Mathf.Lerp(endAlpha, startAlpha, t);
 
                     Color c = renderer.material.GetColor("_TintColor");
                     c.a = alpha;
@@ -74,8 +72,7 @@ public class TintAnimator : MonoBehaviour {
             float t = 0f;
             while (t < 1)
             {
-                float alpha = renderer.material.GetColor("_TintColor").a;
-                alpha = Mathf.Lerp(startAlpha, endAlpha, t);
+                float alpha = Mathf.Lerp(startAlpha, endAlpha, t);
 
                 Color c = renderer.material.GetColor("_TintColor");
                 c.a = alpha;

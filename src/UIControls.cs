@@ -16,7 +16,7 @@ public class UIAxisControlMapping {
 }
 
 /// <summary>
-/// Only the joystick axes and the fire keys are read in the shown code.
+/// Of the two axes, only the joystick names are read.
 /// </summary>
 public class UIControls : MonoBehaviour {
 	public UIAxisControlMapping cycleUpDown;
