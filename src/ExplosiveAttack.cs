@@ -9,7 +9,7 @@ public class ExplosiveAttack : Attacks {
 	public float damageFactor;
 
 	/// <summary>
-	/// coolDown is never set in this file, so it stays 0 unless assigned elsewhere.
+	/// coolDown is never set, so it stays 0.
 	/// </summary>
 	float coolDown;
 	float _lastFired;
