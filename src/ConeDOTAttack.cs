@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// A breath attack that hits only the hero while inside a cone, once every damageCD seconds for
