@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // Scene 3: one prefab for each NPCController subclass, with its attack, and the health bar two levels
-// below the Agent (AgentHealthUI finds its agent there).
+// below the Agent (AgentHealthUI finds its agent there). The enemies stand on layer 12, which the
+// line-of-sight casts mask out and the crossbow line does not.
 public static partial class Scenes
 {
 	static EnemyReferences BuildNpcs(out ShortMummy guardian)
@@ -13,6 +14,7 @@ public static partial class Scenes
 		T Npc<T>(string name, float vitality, float strength, float dexterity, float speed, float range, float range2, int souls, float rating, System.Action<T, GameObject> set) where T : NPCController
 		{
 			GameObject g = Obj(name);
+			g.layer = 12;
 			Add<SphereCollider>(g, c => { c.isTrigger = true; c.center = new Vector3(0f, 0.5f, 0f); });
 			Add<NavMeshAgent>(g);
 			Agent agent = Add<Agent>(g);

@@ -46,10 +46,18 @@ public class HeroTests
 		a.transform.position += Vector3.up * 0.85f;
 		Play.Frames(2);
 		Assert.Equal(0f, a.transform.position.y);
+		// Strafe locks on to the enemy in clear line in front, not to a nearer one behind.
+		GameObject scarab = WaveManager.instance.enemyReferences.scarrab.gameObject;
+		Agent front = ((GameObject)Object.Instantiate(scarab, a.transform.position + new Vector3(3f, 0f, 8f), Quaternion.identity)).GetComponent<Agent>();
+		Object.Instantiate(scarab, a.transform.position + new Vector3(0f, 0f, -4f), Quaternion.identity);
+		Play.Seconds(1.1f);
+		Assert.False(a.IsObstacleToTarget(front.transform.position));
+		Fight.Tap("Strafe");
+		Assert.Equal(1f, Vector3.Dot(a.transform.forward, (front.transform.position - a.transform.position).normalized), 2);
 		Play.NoErrors();
 	}
 
-	// Wave 1's two scarabs, after two tiers bought and a strafe tap that turns the hero to the nearer.
+	// Wave 1's two scarabs, after two tiers bought, a turn down to them and a strafe tap that locks on to one.
 	static Agent[] Scarabs(System.Action<GameEconomyManager> buy, float wait)
 	{
 		Play.Level().currentSouls = 30;
@@ -58,6 +66,7 @@ public class HeroTests
 		buy(shop);
 		Play.Press(KeyCode.N);
 		Play.Seconds(wait);
+		Play.Hold("Vertical", -1f, 0.05f);
 		Fight.Tap("Strafe");
 		return LevelManager.agents.Take(2).ToArray();
 	}
@@ -100,6 +109,7 @@ public class HeroTests
 		Assert.Equal(new[] { 8, 20 }, Hp(s));
 		Engine.SetKey(KeyCode.K, true);
 		Play.Seconds(0.6f);
+		Play.Hold("Vertical", -1f, 0.05f);
 		Fight.Tap("Strafe");
 		Hold(KeyCode.K, 0.5f);
 		Play.Seconds(0.6f);
